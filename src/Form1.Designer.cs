@@ -534,7 +534,7 @@ namespace gsx
         private void ClearCacheToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string fp;
-            fp = "C\\" + @"temp\cache\TileDBv5\en\";
+            fp = "C:\\" + @"temp\cache\TileDBv5\en\";
             string[] files = Directory.GetFiles(fp);
             foreach (string file in files)
             {
@@ -726,6 +726,273 @@ namespace gsx
         private void ToolStripMenuItem7_Click(object sender, EventArgs e)
         {
             get_menu_file(4);
+        }
+    }
+}
+
+namespace gsx
+{
+    public partial class Form1
+    {
+        internal MenuStrip MenuStrip1 = new MenuStrip();
+        internal ToolStripMenuItem FileToolStripMenuItem = new ToolStripMenuItem("File"), OpenToolStripMenuItem = new ToolStripMenuItem("Open"),
+            SaveToolStripMenuItem = new ToolStripMenuItem("Save"), NewFromICAOToolStripMenuItem = new ToolStripMenuItem("New from ICAO"),
+            NewGateParkingToolStripMenuItem = new ToolStripMenuItem("New gate/parking"), SettingsToolStripMenuItem = new ToolStripMenuItem("Settings"),
+            SettingsToolStripMenuItem2 = new ToolStripMenuItem("Settings"), ErrorLogToolStripMenuItem = new ToolStripMenuItem("Error log"),
+            HomePageToolStripMenuItem = new ToolStripMenuItem("Home page"), MapsToolStripMenuItem = new ToolStripMenuItem("Maps"),
+            BingSatelliteToolStripMenuItem = new ToolStripMenuItem("Bing satellite"), GoogleSatelliteToolStripMenuItem = new ToolStripMenuItem("Google satellite"),
+            ClearCacheToolStripMenuItem = new ToolStripMenuItem("Clear cache"),
+            ToolStripMenuItem3 = new ToolStripMenuItem(), ToolStripMenuItem4 = new ToolStripMenuItem(), ToolStripMenuItem5 = new ToolStripMenuItem(),
+            ToolStripMenuItem6 = new ToolStripMenuItem(), ToolStripMenuItem7 = new ToolStripMenuItem(), ToolStripMenuItem8 = new ToolStripMenuItem(),
+            ToolStripMenuItem9 = new ToolStripMenuItem(), ToolStripMenuItem10 = new ToolStripMenuItem(), ToolStripMenuItem11 = new ToolStripMenuItem();
+        internal ListBox ListBox1 = new ListBox(), ListBox2 = new ListBox(), ListBox3 = new ListBox(), ListBox4 = new ListBox(), ListBox5 = new ListBox(),
+            ListBox6 = new ListBox(), ListBox7 = new ListBox(), ListBox8 = new ListBox(), ListBox10 = new ListBox(), ListBox11 = new ListBox(),
+            ListBox12 = new ListBox(), ListBox13 = new ListBox(), ListBox15 = new ListBox(), ListBox17 = new ListBox();
+        internal Button Button1 = new Button(), Button2 = new Button(), Button3 = new Button(), Button4 = new Button(), Button5 = new Button(),
+            Button6 = new Button(), Button7 = new Button(), Button8 = new Button(), Button9 = new Button(), Button10 = new Button(),
+            Button11 = new Button(), Button12 = new Button(), Button13 = new Button(), Button14 = new Button(), Button15 = new Button(),
+            Button16 = new Button(), Button17 = new Button(), Button18 = new Button(), Button23 = new Button(), Button24 = new Button(),
+            Button26 = new Button(), Button27 = new Button();
+        internal CheckBox CheckBox1 = new CheckBox(), CheckBox2 = new CheckBox(), CheckBox3 = new CheckBox(), CheckBox4 = new CheckBox(),
+            CheckBox5 = new CheckBox(), CheckBox6 = new CheckBox(), CheckBox11 = new CheckBox(), CheckBox12 = new CheckBox(),
+            CheckBox13 = new CheckBox(), CheckBox14 = new CheckBox(), CheckBox17 = new CheckBox(), CheckBox18 = new CheckBox();
+        internal TextBox TextBox1 = new TextBox(), TextBox2 = new TextBox(), TextBox4 = new TextBox(), TextBox7 = new TextBox(), TextBox8 = new TextBox(),
+            TextBox10 = new TextBox(), TextBox11 = new TextBox(), TextBox12 = new TextBox(), TextBox13 = new TextBox();
+        internal Label Label4 = new Label(), Label9 = new Label(), Label21 = new Label(), Label23 = new Label(), marker_ = new Label();
+        internal Panel Panel2 = new Panel(), Panel3 = new Panel(), Panel6 = new Panel(), Panel7 = new Panel(), Panel8 = new Panel(),
+            Panel9 = new Panel(), Panel10 = new Panel(), Panel11 = new Panel();
+        internal PictureBox PictureBox1 = new PictureBox(), PictureBox2 = new PictureBox(), PictureBox3 = new PictureBox(), PictureBox4 = new PictureBox(),
+            PictureBox5 = new PictureBox(), PictureBox6 = new PictureBox(), PictureBox7 = new PictureBox(), PictureBox12 = new PictureBox();
+        internal RadioButton RadioButton1 = new RadioButton(), RadioButton2 = new RadioButton(), RadioButton3 = new RadioButton();
+        internal ListView lv1 = new ListView();
+        internal GMapControl GMapControl1 = new GMapControl();
+        internal TabControl TabControl1 = new TabControl();
+        internal TabPage TabPage1 = new TabPage("Slots"), TabPage2 = new TabPage("Scores"), TabPage3 = new TabPage("Edit");
+        internal OpenFileDialog OpenFileDialog1 = new OpenFileDialog();
+        internal SaveFileDialog SaveFileDialog1 = new SaveFileDialog();
+        internal ToolTip ToolTip1 = new ToolTip();
+
+        private T put<T>(Control parent, T c, string text, int x, int y, int w, int h) where T : Control
+        {
+            c.Text = text;
+            c.SetBounds(x, y, w, h);
+            parent.Controls.Add(c);
+            return c;
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            Text = "GSX Profile Mapper";
+            Size = new Size(1280, 900);
+            MinimumSize = new Size(1000, 600);
+            KeyPreview = true;
+
+            FileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { OpenToolStripMenuItem, SaveToolStripMenuItem, NewFromICAOToolStripMenuItem,
+                NewGateParkingToolStripMenuItem, new ToolStripSeparator(), ToolStripMenuItem3, ToolStripMenuItem4, ToolStripMenuItem5, ToolStripMenuItem6,
+                ToolStripMenuItem7, ToolStripMenuItem8, ToolStripMenuItem9, ToolStripMenuItem10, ToolStripMenuItem11 });
+            SettingsToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { SettingsToolStripMenuItem2, ErrorLogToolStripMenuItem, HomePageToolStripMenuItem });
+            MapsToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { BingSatelliteToolStripMenuItem, GoogleSatelliteToolStripMenuItem, ClearCacheToolStripMenuItem });
+            MenuStrip1.Items.AddRange(new ToolStripItem[] { FileToolStripMenuItem, SettingsToolStripMenuItem, MapsToolStripMenuItem });
+            OpenToolStripMenuItem.Click += OpenToolStripMenuItem_Click;
+            SaveToolStripMenuItem.Click += SaveToolStripMenuItem_Click;
+            NewFromICAOToolStripMenuItem.Click += NewFromICAOToolStripMenuItem_Click;
+            NewGateParkingToolStripMenuItem.Click += NewGateParkingToolStripMenuItem_Click;
+            SettingsToolStripMenuItem2.Click += SettingsToolStripMenuItem2_Click;
+            ErrorLogToolStripMenuItem.Click += ErrorLogToolStripMenuItem_Click;
+            HomePageToolStripMenuItem.Click += HomePageToolStripMenuItem_Click;
+            BingSatelliteToolStripMenuItem.Click += BingSatelliteToolStripMenuItem_Click;
+            BingSatelliteToolStripMenuItem.Click += MapMenu_Click;
+            GoogleSatelliteToolStripMenuItem.Click += GoogleSatelliteToolStripMenuItem_Click;
+            GoogleSatelliteToolStripMenuItem.Click += MapMenu_Click;
+            ClearCacheToolStripMenuItem.Click += ClearCacheToolStripMenuItem_Click;
+            ToolStripMenuItem3.Click += ToolStripMenuItem3_Click;
+            ToolStripMenuItem4.Click += ToolStripMenuItem4_Click;
+            ToolStripMenuItem5.Click += ToolStripMenuItem5_Click;
+            ToolStripMenuItem6.Click += ToolStripMenuItem6_Click;
+            ToolStripMenuItem7.Click += ToolStripMenuItem7_Click;
+            ToolStripMenuItem8.Click += ToolStripMenuItem8_Click;
+            ToolStripMenuItem9.Click += ToolStripMenuItem9_Click;
+            ToolStripMenuItem10.Click += ToolStripMenuItem10_Click;
+            ToolStripMenuItem11.Click += ToolStripMenuItem11_Click;
+
+            // Profiles column: the profile list, its refresh icon and the airport search.
+            put(this, Panel9, "", 4, 28, 180, 822);
+            put(Panel9, new Label(), "Profiles", 0, 4, 100, 16);
+            put(Panel9, PictureBox1, "", 158, 0, 20, 20);
+            put(Panel9, ListBox3, "", 0, 24, 180, 300);
+            put(Panel9, TextBox13, "", 0, 334, 110, 20);
+            put(Panel9, Button23, "Search", 114, 333, 66, 23);
+            put(Panel9, Panel3, "", 0, 362, 180, 450);
+            put(Panel3, ListBox13, "", 0, 0, 180, 430).Visible = false;
+            put(Panel3, TextBox11, "", 0, 0, 180, 20).Visible = false;
+            ListBox3.MouseDown += ListBox3_MouseDown;
+            ListBox3.MouseUp += ListBox3_MouseUp;
+            PictureBox1.MouseDown += PictureBox1_MouseDown;
+            PictureBox1.MouseMove += PictureBox1_MouseMove;
+            Button23.Click += Button23_Click;
+
+            // Slot lists, scores and the edit tab.
+            put(this, Panel10, "", 188, 28, 250, 822);
+            put(Panel10, TabControl1, "", 0, 0, 250, 822).Dock = DockStyle.Fill;
+            TabControl1.TabPages.AddRange(new TabPage[] { TabPage1, TabPage2, TabPage3 });
+            TabControl1.SelectedIndexChanged += (object sender, EventArgs e) => Module2.tabs = TabControl1.SelectedIndex;
+            put(TabPage1, TextBox10, "", 4, 4, 150, 20);
+            put(TabPage1, Button5, "Find", 158, 3, 76, 23);
+            put(TabPage1, ListBox1, "", 4, 30, 230, 180);
+            put(TabPage1, ListBox2, "", 4, 214, 230, 150);
+            put(TabPage1, ListBox8, "", 4, 368, 230, 60);
+            put(TabPage1, ListBox7, "", 4, 432, 230, 300);
+            Button5.Click += Button5_Click_1;
+            ListBox1.SelectedIndexChanged += ListBox1_SelectedIndexChanged;
+            ListBox1.DoubleClick += ListBox1_DoubleClick;
+            ListBox2.SelectedIndexChanged += (object sender, EventArgs e) =>
+            {
+                if (ListBox2.SelectedIndex < 0) return;
+                ListBox1.SelectedIndex = -1;
+                ListBox7.SelectedIndex = -1;
+                list_select(2);
+            };
+            ListBox7.SelectedIndexChanged += ListBox7_SelectedIndexChanged;
+            ListBox8.MouseDown += ListBox8_MouseDown;
+            put(TabPage2, CheckBox6, "Scores", 4, 4, 100, 20);
+            put(TabPage2, PictureBox6, "", 4, 30, 80, 16);
+            put(TabPage2, PictureBox5, "", 100, 30, 80, 16);
+            put(TabPage2, ListBox15, "", 4, 52, 230, 600);
+            CheckBox6.MouseUp += CheckBox6_MouseUp;
+            ListBox15.SelectedIndexChanged += ListBox15_SelectedIndexChanged;
+            put(TabPage3, marker_, "", 4, 4, 230, 16);
+            put(TabPage3, TextBox4, "", 4, 22, 230, 20);
+            put(TabPage3, ListBox10, "", 4, 48, 113, 30);
+            put(TabPage3, ListBox5, "", 121, 48, 113, 30);
+            put(TabPage3, ListBox11, "", 4, 82, 113, 44);
+            put(TabPage3, ListBox12, "", 121, 82, 113, 44);
+            put(TabPage3, ListBox6, "", 4, 130, 113, 44);
+            put(TabPage3, Button2, "Deboarding gate", 121, 130, 113, 23);
+            put(TabPage3, Button26, "New position", 121, 155, 113, 23);
+            put(TabPage3, Button10, "Remove item", 4, 182, 113, 23);
+            put(TabPage3, Button18, "Editing", 121, 182, 113, 23).Visible = false;
+            Button18.Enabled = false;
+            put(TabPage3, Button14, "Walkers", 4, 212, 74, 23);
+            put(TabPage3, Button8, "Boarding", 82, 212, 74, 23);
+            put(TabPage3, Button13, "Deboarding", 160, 212, 74, 23);
+            put(TabPage3, ListBox17, "", 4, 240, 200, 90);
+            put(TabPage3, Panel8, "", 206, 240, 30, 90);
+            put(Panel8, PictureBox12, "", 4, 4, 22, 22);
+            put(Panel8, PictureBox4, "", 4, 34, 22, 22);
+            put(TabPage3, CheckBox1, "New route text", 4, 334, 230, 20);
+            put(TabPage3, CheckBox2, "Passenger bus", 4, 356, 230, 20);
+            put(TabPage3, CheckBox5, "Passenger bus (deboarding)", 4, 378, 230, 20);
+            put(TabPage3, CheckBox11, "Barrier", 4, 400, 230, 20);
+            put(TabPage3, CheckBox12, "Barrier (deboarding)", 4, 422, 230, 20);
+            put(TabPage3, new Label(), "Pushback labels left / right", 4, 446, 230, 16);
+            put(TabPage3, TextBox7, "", 4, 464, 113, 20);
+            put(TabPage3, TextBox12, "", 121, 464, 113, 20);
+            put(TabPage3, Button16, "", 4, 490, 10, 10).Visible = false;
+            put(TabPage3, Button17, "", 20, 490, 10, 10).Visible = false;
+            ListBox10.SelectedIndexChanged += ListBox10_SelectedIndexChanged;
+            ListBox5.SelectedIndexChanged += ListBox5_SelectedIndexChanged;
+            ListBox11.SelectedIndexChanged += ListBox11_SelectedIndexChanged;
+            ListBox12.SelectedIndexChanged += ListBox12_SelectedIndexChanged;
+            ListBox6.MouseUp += ListBox6_MouseUp;
+            Button2.Click += Button2_Click_1;
+            Button26.Click += Button26_Click;
+            Button10.Click += Button10_Click;
+            Button14.Click += Button14_Click;
+            Button8.Click += Button8_Click;
+            Button13.Click += Button13_Click;
+            PictureBox12.Click += PictureBox12_Click;
+            PictureBox12.MouseMove += PictureBox12_MouseMove;
+            PictureBox4.Click += PictureBox4_Click_1;
+            PictureBox4.MouseMove += PictureBox4_MouseMove;
+            Panel8.MouseMove += Panel8_MouseMove;
+            CheckBox1.MouseUp += CheckBox1_MouseUp;
+            CheckBox2.MouseUp += (object sender, MouseEventArgs e) => chk_bus(0);
+            CheckBox5.MouseUp += (object sender, MouseEventArgs e) => chk_bus(1);
+            CheckBox11.MouseUp += CheckBox11_MouseUp;
+            CheckBox12.MouseUp += CheckBox12_MouseUp;
+            TextBox7.KeyPress += (object sender, KeyPressEventArgs e) => pshlab = true;
+            TextBox12.KeyPress += (object sender, KeyPressEventArgs e) => pshlab = true;
+            TextBox4.MouseDoubleClick += TextBox4_MouseDoubleClick;
+
+            // The selected slot, map options, save and the key search.
+            put(this, Panel11, "", 442, 28, 230, 822);
+            put(Panel11, Label21, "Gate", 0, 4, 100, 18);
+            put(Panel11, Label23, "", 104, 4, 100, 18);
+            put(Panel11, PictureBox3, "", 208, 2, 20, 20);
+            put(Panel11, Button11, "Code", 0, 28, 74, 23);
+            put(Panel11, Button12, "Check slot", 78, 28, 74, 23).Visible = false;
+            put(Panel11, Button24, "Save", 156, 28, 74, 23).Visible = false;
+            put(Panel11, CheckBox13, "Items of all slots", 0, 56, 230, 20);
+            put(Panel11, CheckBox18, "Routes of all slots", 0, 78, 230, 20);
+            put(Panel11, CheckBox14, "Keep map still", 0, 100, 230, 20);
+            put(Panel11, CheckBox17, "Taxiways", 0, 122, 230, 20);
+            put(Panel11, TextBox2, "", 0, 150, 150, 20);
+            put(Panel11, Button3, "Search", 154, 149, 76, 23);
+            put(Panel11, ListBox4, "", 0, 176, 230, 120);
+            put(Panel11, lv1, "", 0, 300, 230, 400);
+            put(Panel11, Button27, "Copy results", 0, 704, 110, 23);
+            PictureBox3.Click += PictureBox3_Click;
+            Button11.Click += Button11_Click;
+            Button12.Click += Button12_Click_1;
+            Button24.Click += SaveToolStripMenuItem_Click;
+            CheckBox13.MouseUp += CheckBox13_MouseUp;
+            CheckBox18.MouseUp += CheckBox18_MouseUp;
+            CheckBox17.MouseUp += CheckBox17_MouseUp;
+            Button3.Click += Button3_Click;
+            ListBox4.MouseDown += ListBox4_MouseDown;
+            Button27.Click += Button27_Click;
+
+            // The map, the turn panels and Apply over it, and the route chart below.
+            put(this, Panel6, "", 860, 554, 200, 28).Visible = false;
+            put(Panel6, Button9, "<", 2, 2, 30, 23);
+            put(Panel6, TextBox1, "", 36, 3, 60, 20);
+            put(Panel6, Button1, ">", 100, 2, 30, 23);
+            put(Panel6, CheckBox4, "10°", 136, 4, 60, 20);
+            put(this, Panel7, "", 840, 554, 330, 28).Visible = false;
+            put(Panel7, Button7, "<", 2, 2, 30, 23);
+            put(Panel7, Label9, "Height", 2, 6, 44, 16).Visible = false;
+            put(Panel7, TextBox8, "0", 50, 3, 50, 20);
+            put(Panel7, Button6, ">", 104, 2, 30, 23);
+            put(Panel7, CheckBox3, "10°", 138, 4, 50, 20);
+            put(Panel7, Button4, "Apply Rotation", 192, 2, 130, 23);
+            put(this, Button15, "Apply", 1101, 554, 75, 23).Visible = false;
+            put(this, PictureBox2, "", 1206, 554, 24, 24).Visible = false;
+            put(this, GMapControl1, "", 680, 28, 560, 560);
+            put(this, Label4, "", 680, 590, 400, 16);
+            put(this, Panel2, "", 680, 610, 560, 200);
+            put(Panel2, PictureBox7, "", 0, 0, 520, 160);
+            put(Panel2, RadioButton1, "Walkers", 0, 166, 100, 20).Checked = true;
+            put(Panel2, RadioButton2, "Boarding", 110, 166, 100, 20);
+            put(Panel2, RadioButton3, "Deboarding", 220, 166, 100, 20);
+            Button9.Click += Button9_Click;
+            Button1.Click += Button1_Click;
+            Button7.Click += Button7_Click;
+            Button6.Click += Button6_Click;
+            Button4.Click += Button15_Click;
+            Button15.Click += Button15_Click;
+            TextBox8.KeyPress += TextBox8_KeyPress;
+            GMapControl1.MouseMove += GMapControl1_MouseMove;
+            GMapControl1.MouseClick += GMapControl1_MouseClick;
+            GMapControl1.OnMapZoomChanged += GMapControl1_OnMapZoomChanged;
+            foreach (RadioButton rb in new[] { RadioButton1, RadioButton2, RadioButton3 })
+                rb.CheckedChanged += (object sender, EventArgs e) => { if (((RadioButton)sender).Checked) chk_chart(); };
+            foreach (PictureBox pb in new[] { PictureBox1, PictureBox2, PictureBox3, PictureBox4, PictureBox12 })
+                pb.BorderStyle = BorderStyle.FixedSingle;
+            ToolTip1.SetToolTip(PictureBox1, "Reload the profile folder");
+            ToolTip1.SetToolTip(PictureBox3, "Edit the slot");
+            ToolTip1.SetToolTip(PictureBox12, "Drop the route being drawn");
+            ToolTip1.SetToolTip(PictureBox4, "Delete the selected route");
+
+            Controls.Add(MenuStrip1);
+            MainMenuStrip = MenuStrip1;
+            Load += Form1_Load;
+            Shown += Form1_Shown;
+            FormClosing += Form1_FormClosing;
+            Resize += Form1_Resize;
+            KeyDown += Form1_KeyDown;
+            ResumeLayout(false);
+            PerformLayout();
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GMap.NET;
 using GMap.NET.WindowsForms;
+using GMap.NET.WindowsForms.Markers;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -360,7 +361,7 @@ namespace gsx
                 if (id > 5) id = 5;
                 nam = new string('*', id);
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
-                PictureBox6.Image = Image.FromFile(mpath);
+                PictureBox6.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mpath)));
                 string[] inters = Strings.Split(Module2.dat, "this_");
                 // This value is overwritten on the next line before it is read.
                 id = checked((int)Math.Round((double)Information.UBound(inters, 1) / 18));
@@ -371,7 +372,7 @@ namespace gsx
                 if (id > 5) id = 5;
                 nam = new string('*', id);
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
-                PictureBox5.Image = Image.FromFile(mpath);
+                PictureBox5.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mpath)));
                 // This is a bubble sort, descending by score. it[] is swapped together with v[],
                 // so it[i] keeps the original gate index of the i-th best score. mx is reused as
                 // the swap temporary.
@@ -811,6 +812,646 @@ namespace gsx
         private void ListBox1_DoubleClick(object sender, EventArgs e)
         {
             launch_edit();
+        }
+    }
+}
+
+namespace gsx
+{
+    public partial class Form1
+    {
+        public string[] gapa = { "" }, scr = new string[1], slt = new string[1], mf = { "", "", "", "", "", "", "", "", "" }, menlist = new string[0];
+        public int curgap = -1;
+        public string curf = "", aprt = "", prk = "", inip1 = "", seltxt = "", srchtxt = "", oldsel = "", wpts = "";
+        public bool sav, nosav, clr, nwaprt, pshlab, isTrashHover, _dragging;
+        public int sel3 = -1, mapzoom, mapid = 1, _dragOffset;
+        public double arwang;
+        public Bitmap bmp1;
+        public GMapOverlay overlay = new GMapOverlay("overlay"), overlayB = new GMapOverlay("B"), overlayG = new GMapOverlay("G"),
+            overlayK = new GMapOverlay("taxiways"), overlayM = new GMapOverlay("M"), overlayP = new GMapOverlay("P"), overlayS = new GMapOverlay("slots"),
+            overlayarw = new GMapOverlay("arrow"), overlayc = new GMapOverlay("circle"), overlayrst = new GMapOverlay("rst"),
+            plroverlay = new GMapOverlay("plr"), pushad = new GMapOverlay("pushad"), pushpp = new GMapOverlay("pushpp"), tmpoverlay = new GMapOverlay("tmp"),
+            Wlkoverlay = new GMapOverlay("walkers"), Paxdeboard = new GMapOverlay("deboarding"), Paxoverlay = new GMapOverlay("boarding");
+        // The three routes in the order plot_tmp numbers them: 0 boarding, 1 deboarding, 2 walkers.
+        readonly string[] rtkey = { "passengerwaypoints", "passengerwaypoints_deboarding", "walkerwaypoints" };
+        readonly Color[] rtcol = { Color.DodgerBlue, Color.OrangeRed, Color.LimeGreen };
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            // Settings file: pthgsx, curdir, mapid, mf[0..8], then msg[] joined by commas.
+            string[] st = Strings.Split(Module2.loadtext(Module2.pthdat), "\r\n");
+            if (Information.UBound(st) >= 12)
+            {
+                Module2.pthgsx = st[0];
+                Module2.curdir = st[1];
+                mapid = checked((int)Conversion.Val(st[2]));
+                for (int i = 0; i <= 8; i++) mf[i] = st[i + 3];
+                string[] ms = Strings.Split(st[12], ",");
+                for (int i = 0; i <= Math.Min(Information.UBound(ms), 11); i++) Module2.msg[i] = checked((int)Conversion.Val(ms[i]));
+            }
+            get_menus();
+            get_folder("");
+            updatemenus();
+            plot_map();
+            Form1_Resize(this, EventArgs.Empty);
+        }
+
+        public void savedat()
+        {
+            Module2.savetext(Module2.pthdat, Module2.pthgsx + "\r\n" + Module2.curdir + "\r\n" + Conversions.ToString(mapid) + "\r\n"
+                + Strings.Join(mf, "\r\n") + "\r\n" + string.Join(",", Module2.msg) + "\r\n");
+        }
+
+        public void show_msg(int n, string text)
+        {
+            if (Interaction.MsgBox(text + "\r\n\r\nShow this again?", MsgBoxStyle.YesNo) == MsgBoxResult.No) Module2.msg[n] = 1;
+        }
+
+        public void updatemenus()
+        {
+            ToolStripMenuItem[] mi = { ToolStripMenuItem3, ToolStripMenuItem4, ToolStripMenuItem5, ToolStripMenuItem6, ToolStripMenuItem7,
+                ToolStripMenuItem8, ToolStripMenuItem9, ToolStripMenuItem10, ToolStripMenuItem11 };
+            for (int i = 0; i <= 8; i++)
+            {
+                mi[i].Text = ftrim(mf[i]);
+                mi[i].Visible = Operators.CompareString(Strings.Trim(mf[i]), "", false) != 0;
+            }
+        }
+
+        public void plot_map()
+        {
+            if (mapid == 2) GMapControl1.MapProvider = GMap.NET.MapProviders.GoogleSatelliteMapProvider.Instance;
+            else GMapControl1.MapProvider = GMap.NET.MapProviders.BingSatelliteMapProvider.Instance;
+            BingSatelliteToolStripMenuItem.Checked = mapid != 2;
+            GoogleSatelliteToolStripMenuItem.Checked = mapid == 2;
+        }
+
+        public bool parse(string s)
+        {
+            Module2.dat = Module2.loadtext(s);
+            curf = s;
+            sort_menu(s);
+            cap(s);
+            set_sav(false);
+            Module2.curdir = Path.GetDirectoryName(s);
+            nwaprt = true;
+            bool r = new_profile();
+            update_map(false);
+            return r;
+        }
+
+        public void get_list3()
+        {
+            if (ListBox3.SelectedIndex < 0) return;
+            string s = Strings.Replace(Strings.Replace(Conversions.ToString(ListBox3.SelectedItem), "*", ""), "~", "");
+            if (parse(Module2.pthgsx + "\\" + s)) return;
+            get_planes(true);
+            updatemenus();
+        }
+
+        // Section i's name as the slot lists show it, e.g. "Gate 101".
+        public string slot_name(int i)
+        {
+            string s = Strings.UCase(Strings.Replace(Strings.Split(gapa[i], "\r\n")[0], "]", ""));
+            s = Strings.Replace(s, "ATE", "ate");
+            s = Strings.Replace(s, "ARKING", "arking");
+            return Strings.Replace(s, "ONE", "one");
+        }
+
+        public void get_planes(bool k)
+        {
+            if (k) get_lvcolumns(1);
+            for (int i = 1; i <= Information.UBound(gapa); i++)
+            {
+                string s = Strings.LCase(slot_name(i));
+                if (Strings.InStr(s, "gate ") > 0 | Strings.InStr(s, "parking ") > 0)
+                    lv1.Items.Add(new ListViewItem(new[] { slot_name(i), get_val(i, "parkingsystem") }));
+            }
+        }
+
+        // The value of key in section i, "" when the section has no such line.
+        public string get_val(int i, string key)
+        {
+            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
+            {
+                int p = Strings.InStr(ln, "=");
+                if (p > 0 && Operators.CompareString(Strings.Trim(Strings.Left(ln, p - 1)), key, false) == 0) return Strings.Trim(Strings.Mid(ln, p + 1));
+            }
+            return "";
+        }
+
+        // The item lines of section i whose value is a position "lat lon ...": { key, value }.
+        public List<string[]> get_items(int i)
+        {
+            List<string[]> r = new List<string[]>();
+            double d;
+            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
+            {
+                int p = Strings.InStr(ln, "=");
+                if (p == 0) continue;
+                string v = Strings.Trim(Strings.Mid(ln, p + 1));
+                string[] ll = Strings.Split(v, " ");
+                if (Information.UBound(ll) > 0 && Strings.InStr(v, ",") == 0 && double.TryParse(ll[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
+                    r.Add(new[] { Strings.Trim(Strings.Left(ln, p - 1)), v });
+            }
+            return r;
+        }
+
+        public PointLatLng to_point(string v)
+        {
+            string[] ll = Strings.Split(Strings.Replace(Strings.Trim(v), ",", " "), " ");
+            return new PointLatLng(Module2.dec_(ll[0]), Module2.dec_(ll[1]));
+        }
+
+        // A route value "lat,lon lat,lon ..." as points.
+        public List<PointLatLng> to_points(string v)
+        {
+            List<PointLatLng> r = new List<PointLatLng>();
+            foreach (string w in Strings.Split(Strings.Trim(v), " "))
+                if (Strings.InStr(w, ",") > 0) r.Add(to_point(w));
+            return r;
+        }
+
+        public void list_select(int n)
+        {
+            ListBox lb = n == 1 ? ListBox1 : n == 2 ? ListBox2 : n == 7 ? ListBox7 : ListBox8;
+            if (lb.SelectedIndex < 0) return;
+            string s = Conversions.ToString(lb.SelectedItem);
+            curgap = Conversions.ToInteger(get_current_gate(Strings.Replace(Strings.Replace(s, "[", ""), "]", "")));
+            if (curgap < 0) return;
+            Label21.Text = s;
+            Label23.Text = s;
+            set_orange(false);
+            parse_gate();
+            List<string[]> it = get_items(curgap);
+            Button12.Visible = it.Count == 0 & Strings.Len(slt[curgap]) == 0;
+            if (it.Count > 0) s = it[0][1];
+            else if (Strings.Len(slt[curgap]) > 0) s = slt[curgap];
+            else return;
+            PointLatLng p = to_point(s);
+            SafeSetPosition(p.Lat, p.Lng);
+        }
+
+        public void parse_gate()
+        {
+            apply_bus(0, Operators.CompareString(get_val(curgap, "nopassengerbus"), "0", false) == 0);
+            apply_bus(1, Operators.CompareString(get_val(curgap, "nopassengerbus_deboarding"), "0", false) == 0);
+            CheckBox11.Checked = Operators.CompareString(get_val(curgap, "barrier"), "1", false) == 0;
+            CheckBox12.Checked = Operators.CompareString(get_val(curgap, "barrier_deboarding"), "1", false) == 0;
+            TextBox7.Text = get_val(curgap, "pushbacklabelleft");
+            TextBox12.Text = get_val(curgap, "pushbacklabelright");
+            pshlab = false;
+            Button8.Text = get_val(curgap, rtkey[0]) == "" ? "Boarding" : "Boarding *";
+            Button13.Text = get_val(curgap, rtkey[1]) == "" ? "Deboarding" : "Deboarding *";
+            Button14.Text = get_val(curgap, rtkey[2]) == "" ? "Walkers" : "Walkers *";
+            chk_chart();
+            update_map(false);
+            if (Module2.txted)
+            {
+                set_sav(true);
+                Module2.txted = false;
+            }
+        }
+
+        private void add_routes(GMapOverlay[] ov, int i, float w)
+        {
+            for (int t = 0; t <= 2; t++)
+            {
+                List<PointLatLng> pts = to_points(get_val(i, rtkey[t]));
+                if (pts.Count > 1) ov[t].Routes.Add(new GMapRoute(pts, rtkey[t]) { Stroke = new Pen(rtcol[t], w) });
+                for (int j = 0; j < pts.Count && w > 2; j++) ov[t].Markers.Add(new GMarkerGoogle(pts[j], GMarkerGoogleType.blue_dot) { Tag = rtkey[t] + "|" + j });
+            }
+        }
+
+        public void update_map(bool k)
+        {
+            remove_layers(false);
+            List<PointLatLng> all = new List<PointLatLng>();
+            for (int i = 1; i <= Information.UBound(gapa); i++)
+            {
+                foreach (string[] it in get_items(i))
+                {
+                    PointLatLng p = to_point(it[1]);
+                    all.Add(p);
+                    if (i == curgap) overlayP.Markers.Add(new GMarkerGoogle(p, GMarkerGoogleType.red_dot) { Tag = it[0] + " = ", ToolTipText = it[0] });
+                    else if (CheckBox13.Checked) overlayM.Markers.Add(new GMarkerGoogle(p, GMarkerGoogleType.yellow_dot) { Tag = it[0] + " = ", ToolTipText = slot_name(i) + " " + it[0] });
+                }
+                if (i == curgap) add_routes(new[] { Paxoverlay, Paxdeboard, Wlkoverlay }, i, 3f);
+                else if (CheckBox18.Checked) add_routes(new[] { overlayG, overlayG, overlayG }, i, 1f);
+                if (Strings.Len(slt[i]) > 0) overlayS.Polygons.Add(CreateSquarePolygon(to_point(slt[i]), 40.0));
+            }
+            foreach (GMapOverlay ov in new[] { overlayS, overlayM, overlayG, Wlkoverlay, Paxdeboard, Paxoverlay, overlayP })
+                GMapControl1.Overlays.Add(ov);
+            if (CheckBox17.Checked) plot_taxiways();
+            if (nwaprt && all.Count > 0)
+            {
+                nwaprt = false;
+                double a = all.Min(p => p.Lat), b = all.Max(p => p.Lat), c = all.Min(p => p.Lng), d = all.Max(p => p.Lng);
+                GMapControl1.Position = new PointLatLng((a + b) / 2.0, (c + d) / 2.0);
+                GMapControl1.Zoom = Math.Floor(GetZoomFromBounds(a, b, c, d, GMapControl1.Width, GMapControl1.Height));
+            }
+            GMapControl1_OnMapZoomChanged();
+        }
+
+        public string get_line(int n)
+        {
+            string[] x = Strings.Split(gapa[curgap], "\r\n");
+            if (n < 1 || n > x.Length) return "";
+            return x[n - 1];
+        }
+
+        public bool srch_list(int n)
+        {
+            ListBox c = n == 1 ? ListBox1 : n == 2 ? ListBox2 : n == 3 ? ListBox3 : ListBox7;
+            string s = Strings.Trim(TextBox10.Text);
+            if (Operators.CompareString(s, "", false) == 0) return false;
+            for (int i = 0; i <= c.Items.Count - 1; i++)
+            {
+                if (Strings.InStr(Conversions.ToString(c.Items[i]), s, CompareMethod.Text) > 0)
+                {
+                    c.SelectedIndex = i;
+                    if (n == 3) list3_down();
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void search()
+        {
+            get_lvcolumns(1);
+            string s = Strings.Trim(TextBox2.Text);
+            if (Operators.CompareString(s, "", false) == 0) return;
+            for (int i = 1; i <= Information.UBound(gapa); i++)
+            {
+                string[] x = Strings.Split(gapa[i], "\r\n");
+                for (int j = 1; j <= Information.UBound(x); j++)
+                    if (Strings.InStr(x[j], s, CompareMethod.Text) > 0) lv1.Items.Add(new ListViewItem(new[] { slot_name(i), x[j] }));
+            }
+        }
+
+        public void launch_edit()
+        {
+            TabControl1.SelectedIndex = 2;
+            Module2.tabs = 2;
+            update_map(false);
+        }
+
+        // Shows the item key = value for editing: TextBox4 gets "lat lon", the turn and height boxes the rest.
+        public void sel_item(string key, string v)
+        {
+            seltxt = key;
+            marker_.Text = key + " = ";
+            string[] ll = Strings.Split(Strings.Trim(v), " ");
+            TextBox4.Text = Information.UBound(ll) > 0 ? ll[0] + " " + ll[1] : "";
+            arwang = Information.UBound(ll) > 1 ? Module2.dec_(ll[2]) : 0.0;
+            TextBox1.Text = Conversions.ToString(arwang);
+            TextBox8.Text = Information.UBound(ll) > 2 ? ll[3] : Conversions.ToString(arwang);
+            enable_height(Information.UBound(ll) > 2);
+        }
+
+        public void list_edit(int n)
+        {
+            string key = "";
+            ListBox lb = n == 5 ? ListBox5 : n == 10 ? ListBox10 : n == 11 ? ListBox11 : n == 12 ? ListBox12 : n == 6 ? ListBox6 : null;
+            if (lb != null)
+            {
+                if (lb.SelectedIndex < 0) return;
+                foreach (string m in menlist)
+                {
+                    string[] ss = Strings.Split(m, ",");
+                    if (Information.UBound(ss) > 0 && Operators.CompareString(ss[0], Conversions.ToString(lb.SelectedItem), false) == 0)
+                        key = Strings.Trim(Strings.Replace(ss[1], "=", ""));
+                }
+            }
+            if (n == 16) key = "passengerentergatepos_deb";
+            if (n >= 18 & n <= 20) key = rtkey[n - 18];
+            if (curgap < 0)
+            {
+                Module2.draw_route = false;
+                Interaction.MsgBox("Select a parking slot/gate.");
+                return;
+            }
+            if (Operators.CompareString(key, "", false) == 0) return;
+            sel_item(key, n >= 18 ? "" : get_val(curgap, key));
+            TextBox4.Enabled = true;
+            if (n >= 18)
+            {
+                ListBox17.Items.Clear();
+                return;
+            }
+            Cursor = Cursors.Cross;
+            GMapControl1.Cursor = Cursors.Cross;
+            Module2.cros = true;
+        }
+
+        private void GMapControl1_MouseClick(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left) return;
+            PointLatLng p = GMapControl1.FromLocalToLatLng(e.X, e.Y);
+            string lat = Module2.nocoms(Conversions.ToString(Math.Round(p.Lat, 7))), lng = Module2.nocoms(Conversions.ToString(Math.Round(p.Lng, 7)));
+            if (Module2.draw_route)
+            {
+                ListBox17.Items.Add(lat + "," + lng);
+                byte tp = 0;
+                if (Strings.InStr(marker_.Text, "walk") > 0) tp = 2;
+                if (Strings.InStr(marker_.Text, "_deb") > 0) tp = 1;
+                plot_tmp(tp);
+                Button15.Visible = true;
+                return;
+            }
+            if (Module2.cros)
+            {
+                TextBox4.Text = lat + " " + lng;
+                circle_selected(lat, lng);
+                plot_new_item(false);
+                Button15.Visible = true;
+                set_orange(true);
+                return;
+            }
+            if (curgap < 0 || Module2.tabs != 2) return;
+            // Otherwise the slot's item or route node nearest to the click, within 12 pixels, is selected.
+            double best = 12.0;
+            string key = "", v = "";
+            foreach (GMapOverlay ov in new[] { overlayP, Paxoverlay, Paxdeboard, Wlkoverlay })
+            {
+                foreach (GMapMarker m in ov.Markers)
+                {
+                    GPoint q = GMapControl1.FromLatLngToLocal(m.Position);
+                    double d = Math.Sqrt(Math.Pow(q.X - e.X, 2) + Math.Pow(q.Y - e.Y, 2));
+                    if (d >= best) continue;
+                    best = d;
+                    key = Strings.Trim(Strings.Replace(Conversions.ToString(m.Tag), "=", ""));
+                    v = Module2.nocoms(Conversions.ToString(m.Position.Lat)) + " " + Module2.nocoms(Conversions.ToString(m.Position.Lng));
+                }
+            }
+            if (Operators.CompareString(key, "", false) == 0) return;
+            clear_listsel();
+            if (Strings.InStr(key, "|") > 0)
+            {
+                seltxt = key;
+                marker_.Text = Strings.Split(key, "|")[0] + " = ";
+                TextBox4.Text = v;
+            }
+            else
+            {
+                foreach (string[] it in get_items(curgap))
+                    if (Operators.CompareString(it[0], key, false) == 0) v = it[1];
+                sel_item(key, v);
+                Button15.Visible = true;
+            }
+            string[] ll = Strings.Split(TextBox4.Text, " ");
+            circle_selected(ll[0], ll[1]);
+        }
+
+        public void apply_()
+        {
+            if (curgap < 0 || Operators.CompareString(Strings.Trim(marker_.Text), "", false) == 0 || Strings.InStr(seltxt, "|") > 0) return;
+            string s2;
+            if (Module2.draw_route)
+            {
+                if (Operators.CompareString(wpts, "", false) == 0) return;
+                s2 = marker_.Text + wpts;
+            }
+            else
+            {
+                if (Operators.CompareString(Strings.Trim(TextBox4.Text), "", false) == 0) return;
+                s2 = marker_.Text + Strings.Trim(TextBox4.Text) + " " + Module2.nocoms(Conversions.ToString(arwang));
+                if (Label9.Visible) s2 = s2 + " " + Module2.nocoms(Strings.Trim(TextBox8.Text));
+            }
+            if (Strings.InStr(gapa[curgap], marker_.Text) > 0) replace_line(marker_.Text, s2);
+            else
+            {
+                chk_crlf(0);
+                gapa[curgap] = gapa[curgap] + s2 + "\r\n";
+            }
+            Module2.draw_route = false;
+            set_sav(true);
+            set_orange(false);
+            clear_listsel();
+            panels_off();
+            parse_gate();
+        }
+
+        public void replace_line(string key, string s2)
+        {
+            string[] x = Strings.Split(gapa[curgap], "\r\n");
+            for (int i = 1; i <= Information.UBound(x); i++)
+            {
+                if (Strings.InStr(x[i], key) > 0)
+                {
+                    x[i] = s2.StartsWith("#") ? key + Strings.Mid(s2, 2) : s2;
+                    break;
+                }
+            }
+            gapa[curgap] = Strings.Join(x, "\r\n");
+        }
+
+        public void check_ini()
+        {
+            if (pshlab) chk_pushlab();
+            if (Module2.ed) apply_();
+        }
+
+        public void plot_new_item(bool k)
+        {
+            remove_arw();
+            overlayarw.Clear();
+            string[] ll = Strings.Split(Strings.Trim(TextBox4.Text), " ");
+            if (Information.UBound(ll) < 1) return;
+            PointLatLng p = to_point(TextBox4.Text);
+            GMapControl1.Overlays.Add(overlayarw);
+            overlayarw.Routes.Add(new GMapRoute(new[] { p, OffsetLatLng(p, 12.0, arwang) }, "arrow") { Stroke = new Pen(Color.Yellow, 3f) });
+            AddMarker(p);
+        }
+
+        public void enable_height(bool k)
+        {
+            set_hght(!k);
+        }
+
+        public void remove_node()
+        {
+            string[] sp = Strings.Split(seltxt, "|");
+            if (curgap < 0 || Operators.CompareString(sp[0], "", false) == 0) return;
+            List<string> pts = new List<string>(Strings.Split(get_val(curgap, sp[0]), " "));
+            int n = Conversions.ToInteger(sp[1]);
+            if (n >= pts.Count) return;
+            pts.RemoveAt(n);
+            replace_line(sp[0] + " =", sp[0] + " = " + string.Join(" ", pts));
+            seltxt = "";
+            clear_marker();
+            panels_off();
+            set_sav(true);
+            parse_gate();
+        }
+
+        private void Button8_Click(object sender, EventArgs e)
+        {
+            routebtn(false);
+            remove_layers(true);
+            Module2.draw_route = true;
+            list_edit(18);
+            get_path_width(1);
+        }
+
+        public void plot_tmp(byte tp)
+        {
+            List<PointLatLng> pts = new List<PointLatLng>();
+            wpts = "";
+            foreach (object o in ListBox17.Items)
+            {
+                pts.Add(to_point(Conversions.ToString(o)));
+                wpts = Strings.Trim(wpts + " " + Conversions.ToString(o));
+            }
+            tmpoverlay.Clear();
+            if (!GMapControl1.Overlays.Contains(tmpoverlay)) GMapControl1.Overlays.Add(tmpoverlay);
+            if (pts.Count > 1) tmpoverlay.Routes.Add(new GMapRoute(pts, "tmp") { Stroke = new Pen(rtcol[tp], 3f) });
+            foreach (PointLatLng p in pts) tmpoverlay.Markers.Add(new GMarkerGoogle(p, GMarkerGoogleType.green_dot));
+            GMapControl1.Refresh();
+        }
+
+        public void del_waypoints(int n)
+        {
+            if (n == 3)
+            {
+                Module2.draw_route = false;
+                clear_listsel();
+                panels_off();
+                set_orange(false);
+                return;
+            }
+            string key = Strings.Trim(Strings.Replace(Strings.Split(seltxt, "|")[0], "=", ""));
+            int t = Array.IndexOf(rtkey, key);
+            if (curgap < 0 || t < 0)
+            {
+                Interaction.MsgBox("Select a route");
+                return;
+            }
+            Module2.draw_route = false;
+            remove_line(key + " =", Conversions.ToString(new[] { 1, 2, 0 }[t]));
+            parse_gate();
+        }
+
+        public void get_path_width(byte lc)
+        {
+            RadioButton1.Checked = lc == 0;
+            RadioButton2.Checked = lc == 1;
+            RadioButton3.Checked = lc == 2;
+        }
+
+        // Route n of the slot (0 walkers, 1 boarding, 2 deboarding), all three scaled to fit the chart; the chosen one wide.
+        public void plot_chart(int n)
+        {
+            int t = (n + 2) % 3;
+            List<PointLatLng> all = new List<PointLatLng>();
+            foreach (string k in rtkey) all.AddRange(to_points(get_val(curgap, k)));
+            List<PointLatLng> pts = to_points(get_val(curgap, rtkey[t]));
+            if (pts.Count < 2) return;
+            double a = all.Min(p => p.Lat), c = all.Min(p => p.Lng), cs = Math.Cos(a * Math.PI / 180.0);
+            double sc = Math.Min((bmp1.Width - 20) / Math.Max((all.Max(p => p.Lng) - c) * cs, 1E-9), (bmp1.Height - 20) / Math.Max(all.Max(p => p.Lat) - a, 1E-9));
+            bool wide = (RadioButton1.Checked ? 0 : RadioButton2.Checked ? 1 : 2) == n;
+            using (Graphics g = Graphics.FromImage(bmp1))
+                g.DrawLines(new Pen(rtcol[t], wide ? 5f : 1f), pts.Select(p => new PointF((float)(10 + (p.Lng - c) * cs * sc), (float)(bmp1.Height - 10 - (p.Lat - a) * sc))).ToArray());
+            PictureBox7.Image = bmp1;
+        }
+
+        public void UpdateTrashHover(PictureBox pb)
+        {
+            HighlightTrash(pb, true);
+            isTrashHover = true;
+        }
+
+        public void HighlightTrash(PictureBox pb, bool k)
+        {
+            pb.BackColor = k ? Color.Orange : SystemColors.Control;
+        }
+
+        public void save_ini(string path)
+        {
+            string s = "";
+            for (int i = 0; i <= Information.UBound(gapa); i++) s = s + "[" + gapa[i] + "\r\n";
+            Module2.savetext(path, Strings.Replace(s, "[[", "["));
+            curf = path;
+            updatemenus();
+        }
+
+        public bool chk_code(byte aa)
+        {
+            string s = aa == 3 ? My.MyProject.Forms.Form4.Texttmp.Text : "[" + gapa[curgap];
+            string[] x = Strings.Split(Strings.Replace(s, "\r\n", "\n"), "\n");
+            if (Operators.CompareString(Strings.LCase(Strings.Trim(x[0])), Strings.LCase("[" + get_line(1)), false) != 0) return true;
+            for (int i = 1; i <= Information.UBound(x); i++)
+                if (Strings.Left(Strings.Trim(x[i]), 1) == "[") return true;
+            return false;
+        }
+
+        // Writes "ns value" into the slot: the line is replaced when the key is there, else added.
+        public void set_key(string ns, string v)
+        {
+            if (Strings.InStr(gapa[curgap], ns) > 0) replace_line(ns, "#" + v);
+            else
+            {
+                chk_crlf(0);
+                gapa[curgap] = gapa[curgap] + ns + v + "\r\n";
+            }
+            set_sav(true);
+        }
+
+        public void chk_pushlab()
+        {
+            set_key("pushbacklabelleft = ", TextBox7.Text);
+            set_key("pushbacklabelright = ", TextBox12.Text);
+            pshlab = false;
+        }
+
+        public void set_barrier(int n)
+        {
+            CheckBox c = n == 11 ? CheckBox11 : CheckBox12;
+            set_key(n == 11 ? "barrier =" : "barrier_deboarding =", c.Checked ? "1" : "0");
+        }
+
+        public string create_ini(string rec, int aa)
+        {
+            string[] ss = Strings.Split(rec, "|");
+            string s = "[" + CapitaliseFirst(Strings.LCase(ss[0])) + " " + ss[2] + " " + ss[3] + "]\r\n";
+            if (Operators.CompareString(ss[6], "1", false) == 0) s = s + "hasjetway = 1\r\n";
+            return s + inip1;
+        }
+
+        public long get_score(int i, int aa)
+        {
+            long n = 0;
+            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
+            {
+                int p = Strings.InStr(ln, "=");
+                if (p > 0 && Operators.CompareString(Strings.Trim(Strings.Mid(ln, p + 1)), "", false) != 0) n++;
+            }
+            if (aa == 1) scr[i] = Conversions.ToString(n);
+            return n;
+        }
+
+        public void plot_taxiways()
+        {
+            if (GMapControl1.Overlays.Contains(overlayK)) GMapControl1.Overlays.Remove(overlayK);
+            overlayK.Clear();
+            if (CheckBox17.Checked & Strings.Len(ftrim(curf)) >= 4)
+            {
+                string icao = Strings.UCase(Strings.Left(ftrim(curf), 4));
+                foreach (string ln in Strings.Split(Module2.loadtext(Application.StartupPath + "\\system\\tx"), "\r\n"))
+                {
+                    string[] ss = Strings.Split(ln, "|");
+                    if (Information.UBound(ss) > 0 && Operators.CompareString(ss[0], icao, false) == 0)
+                        overlayK.Routes.Add(new GMapRoute(to_points(ss[1]), "taxiway") { Stroke = new Pen(Color.Yellow, 2f) });
+                }
+                GMapControl1.Overlays.Insert(0, overlayK);
+            }
+            GMapControl1.Refresh();
         }
     }
 }
