@@ -102,7 +102,7 @@ namespace gsx
         {
             int c;
             int io = -1;
-            c = 1;
+            c = 0;
             do
             {
                 if (Operators.CompareString(mf[c], ff, false) == 0)

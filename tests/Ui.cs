@@ -36,6 +36,7 @@ namespace gsx.Tests
             Module2.msg = new int[12];
             Module2.pthgsx = settings ? Dir : Path.Combine(Tmp, "nowhere");
             Module2.dat = "";
+            Module2.arrow = Module2.cros = Module2.draw_route = Module2.ed = Module2.txted = false;
             if (settings)
                 File.WriteAllText(Module2.pthdat, Dir + "\r\n" + Dir + "\r\n1\r\n" + string.Concat(Enumerable.Repeat("\r\n", 9)) + "1,1,1,1,1,1,1,1,1,1,1,1\r\n");
             foreach (Form d in new Form[] { My.MyProject.Forms.Form2, My.MyProject.Forms.Form3, My.MyProject.Forms.Form4, My.MyProject.Forms.Form6 })
@@ -108,19 +109,32 @@ namespace gsx.Tests
         {
             return fm =>
             {
-                d.FileName = path;
-                fm.DialogResult = DialogResult.OK;
+                Field<ComboBox>(d, "fileNameComboBox").Text = path;
+                Field<Button>(d, "openSaveButton").PerformClick();
             };
         }
 
-        public static void Click(Control c, int x, int y)
+        static T Field<T>(object o, string name)
         {
-            c.GetType().GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+            return (T)typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        // Raises one of a control's events, e.g. On(c, "OnMouseUp", args).
+        public static void On(Control c, string name, EventArgs e)
+        {
+            c.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
         public static void MouseUp(Control c)
         {
-            c.GetType().GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            On(c, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+        }
+
+        // A left click on the map at a position.
+        public static void Click(Form1 f, GMap.NET.PointLatLng p)
+        {
+            GMap.NET.GPoint q = f.GMapControl1.FromLatLngToLocal(p);
+            On(f.GMapControl1, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, (int)q.X, (int)q.Y, 0));
         }
     }
 }

@@ -130,6 +130,13 @@ namespace GMap.NET.WindowsForms
             return new PointLatLng(lat, lng);
         }
 
+        // The wheel goes to the focused control, so the map takes the focus when the mouse comes in.
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            base.OnMouseEnter(e);
+            Focus();
+        }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
