@@ -74,18 +74,18 @@ namespace gsx.Tests
             var t = new Timer { Interval = 50 };
             t.Tick += (s, e) =>
             {
-                foreach (Form fm in Application.OpenForms.Cast<Form>().ToList())
+                if (busy) return;
+                // Only the topmost dialog is answered: the last one opened.
+                Form fm = Application.OpenForms.Cast<Form>().LastOrDefault(o => !(o is Form1) && o.Visible && o.Modal);
+                if (fm == null) return;
+                object a = left.Count > 0 ? left.Dequeue() : DialogResult.OK;
+                if (fm.GetType().Name == "MessageBoxForm")
                 {
-                    if (fm is Form1 || !fm.Visible || !fm.Modal) continue;
-                    object a = left.Count > 0 ? left.Dequeue() : DialogResult.OK;
-                    if (fm.GetType().Name == "MessageBoxForm")
-                    {
-                        texts.Add((string)fm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm));
-                        fm.DialogResult = a is DialogResult r ? r : DialogResult.OK;
-                    }
-                    else if (a is Action<Form> act2) act2(fm);
-                    else fm.DialogResult = DialogResult.Cancel;
+                    texts.Add((string)fm.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fm));
+                    fm.DialogResult = a is DialogResult r ? r : DialogResult.OK;
                 }
+                else if (a is Action<Form> act2) act2(fm);
+                else fm.DialogResult = DialogResult.Cancel;
             };
             t.Start();
             try { act(); }
@@ -100,7 +100,8 @@ namespace gsx.Tests
             return fm =>
             {
                 fm.Controls.OfType<TextBox>().First().Text = text;
-                fm.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+                Button b = fm.Controls.OfType<Button>().First(c => c.Text == button);
+                Post(fm, () => b.PerformClick());
             };
         }
 
@@ -110,8 +111,17 @@ namespace gsx.Tests
             return fm =>
             {
                 Field<ComboBox>(d, "fileNameComboBox").Text = path;
-                Field<Button>(d, "openSaveButton").PerformClick();
+                Post(fm, () => Field<Button>(d, "openSaveButton").PerformClick());
             };
+        }
+
+        static bool busy;
+
+        // The dialog's button is pressed once the timer's tick is over; until then the timer waits.
+        static void Post(Form fm, Action a)
+        {
+            busy = true;
+            fm.BeginInvoke(new Action(() => { busy = false; a(); }));
         }
 
         static T Field<T>(object o, string name)
@@ -125,9 +135,12 @@ namespace gsx.Tests
             c.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
         }
 
+        // The MouseUp handlers alone: a button's own OnMouseUp holds the pointer, which keeps a message box waiting.
         public static void MouseUp(Control c)
         {
-            On(c, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+            object key = typeof(Control).GetField("MouseUpEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var list = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+            list[key].DynamicInvoke(c, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
         }
 
         // A left click on the map at a position.
