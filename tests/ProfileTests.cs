@@ -111,10 +111,18 @@ namespace gsx.Tests
         }
 
         [Fact]
-        public void Error_log_and_airport_search_check_their_input()
+        public void Error_log_opens_in_the_editor_and_airport_search_checks_the_code()
         {
             Form1 f = Ui.Start();
             Assert.Equal(new[] { "No log found" }, Ui.Answer(() => f.ErrorLogToolStripMenuItem.PerformClick()));
+            File.WriteAllText(Module2.pthlg, "x");
+            string editor = Path.Combine(Ui.Tmp, "NOTEPAD.EXE");
+            File.WriteAllText(editor, "#!/bin/sh\necho \"$@\" > \"$0.out\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + editor).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", Ui.Tmp + ":" + Environment.GetEnvironmentVariable("PATH"));
+            f.ErrorLogToolStripMenuItem.PerformClick();
+            for (int i = 0; i < 50 && !File.Exists(editor + ".out"); i++) System.Threading.Thread.Sleep(100);
+            Assert.Equal(Module2.pthlg + "\n", File.ReadAllText(editor + ".out"));
             f.TextBox13.Text = " LOW ";
             Assert.Equal(new[] { "Enter ICA0 of airport" }, Ui.Answer(() => f.Button23.PerformClick()));
             f.TextBox13.Text = "EGLL";
