@@ -43,6 +43,18 @@ namespace gsx.Tests
             Assert.EndsWith("*", f.Text);
             Assert.Single(f.overlayP.Markers);
             Assert.False(Module2.cros);
+            f.Button26.PerformClick();
+            Ui.Click(f, new PointLatLng(51.4712, -0.4531));
+            f.Button15.PerformClick();
+            Assert.Matches(@"\r\n;new_pos = 51\.471\d* -0\.453\d* 0\r\n", f.gapa[f.curgap]);
+            f.ListBox6.SelectedIndex = 1;
+            Ui.MouseUp(f.ListBox6);
+            Ui.Click(f, new PointLatLng(51.4713, -0.4531));
+            Assert.True(f.Panel7.Visible && f.Button6.Visible);
+            f.CheckBox3.Checked = true;
+            f.Button6.PerformClick();
+            f.Button4.PerformClick();
+            Assert.Matches(@"\r\nvdgsobjectpos = 51\.471\d* -0\.453\d* 9\.5\r\n", f.gapa[f.curgap]);
         }
 
         [Fact]
