@@ -928,38 +928,39 @@ namespace gsx
             if (k) get_lvcolumns(1);
             for (int i = 1; i <= Information.UBound(gapa); i++)
             {
-                string s = Strings.LCase(slot_name(i));
-                if (Strings.InStr(s, "gate ") > 0 | Strings.InStr(s, "parking ") > 0)
-                    lv1.Items.Add(new ListViewItem(new[] { slot_name(i), get_val(i, "parkingsystem") }));
+                string s = slot_name(i);
+                if (Strings.InStr(Strings.LCase(s), "gate ") > 0 | Strings.InStr(Strings.LCase(s), "parking ") > 0)
+                    lv1.Items.Add(new ListViewItem(new[] { s, get_val(i, "parkingsystem") }));
+            }
+        }
+
+        // The "key = value" lines of section i as { key, value }.
+        public IEnumerable<string[]> get_pairs(int i)
+        {
+            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
+            {
+                int p = Strings.InStr(ln, "=");
+                if (p > 0) yield return new[] { Strings.Trim(Strings.Left(ln, p - 1)), Strings.Trim(Strings.Mid(ln, p + 1)) };
             }
         }
 
         // The value of key in section i, "" when the section has no such line.
         public string get_val(int i, string key)
         {
-            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
-            {
-                int p = Strings.InStr(ln, "=");
-                if (p > 0 && Operators.CompareString(Strings.Trim(Strings.Left(ln, p - 1)), key, false) == 0) return Strings.Trim(Strings.Mid(ln, p + 1));
-            }
+            foreach (string[] kv in get_pairs(i))
+                if (Operators.CompareString(kv[0], key, false) == 0) return kv[1];
             return "";
         }
 
         // The item lines of section i whose value is a position "lat lon ...": { key, value }.
         public List<string[]> get_items(int i)
         {
-            List<string[]> r = new List<string[]>();
-            double d;
-            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
+            return get_pairs(i).Where(kv =>
             {
-                int p = Strings.InStr(ln, "=");
-                if (p == 0) continue;
-                string v = Strings.Trim(Strings.Mid(ln, p + 1));
-                string[] ll = Strings.Split(v, " ");
-                if (Information.UBound(ll) > 0 && Strings.InStr(v, ",") == 0 && double.TryParse(ll[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
-                    r.Add(new[] { Strings.Trim(Strings.Left(ln, p - 1)), v });
-            }
-            return r;
+                string[] ll = Strings.Split(kv[1], " ");
+                return Information.UBound(ll) > 0 && Strings.InStr(kv[1], ",") == 0
+                    && double.TryParse(ll[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double d);
+            }).ToList();
         }
 
         public PointLatLng to_point(string v)
@@ -1158,10 +1159,7 @@ namespace gsx
             if (Module2.draw_route)
             {
                 ListBox17.Items.Add(lat + "," + lng);
-                byte tp = 0;
-                if (Strings.InStr(marker_.Text, "walk") > 0) tp = 2;
-                if (Strings.InStr(marker_.Text, "_deb") > 0) tp = 1;
-                plot_tmp(tp);
+                plot_tmp((byte)Array.IndexOf(rtkey, seltxt));
                 Button15.Visible = true;
                 return;
             }
@@ -1200,9 +1198,7 @@ namespace gsx
             }
             else
             {
-                foreach (string[] it in get_items(curgap))
-                    if (Operators.CompareString(it[0], key, false) == 0) v = it[1];
-                sel_item(key, v);
+                sel_item(key, get_val(curgap, key));
                 Button15.Visible = true;
             }
             string[] ll = Strings.Split(TextBox4.Text, " ");
@@ -1216,22 +1212,16 @@ namespace gsx
             if (Module2.draw_route)
             {
                 if (Operators.CompareString(wpts, "", false) == 0) return;
-                s2 = marker_.Text + wpts;
+                s2 = wpts;
             }
             else
             {
                 if (Operators.CompareString(Strings.Trim(TextBox4.Text), "", false) == 0) return;
-                s2 = marker_.Text + Strings.Trim(TextBox4.Text) + " " + Module2.nocoms(Conversions.ToString(arwang));
+                s2 = Strings.Trim(TextBox4.Text) + " " + Module2.nocoms(Conversions.ToString(arwang));
                 if (Label9.Visible) s2 = s2 + " " + Module2.nocoms(Strings.Trim(TextBox8.Text));
             }
-            if (Strings.InStr(gapa[curgap], marker_.Text) > 0) replace_line(marker_.Text, s2);
-            else
-            {
-                chk_crlf(0);
-                gapa[curgap] = gapa[curgap] + s2 + "\r\n";
-            }
+            set_key(marker_.Text, s2);
             Module2.draw_route = false;
-            set_sav(true);
             set_orange(false);
             clear_listsel();
             panels_off();
@@ -1283,11 +1273,10 @@ namespace gsx
             int n = Conversions.ToInteger(sp[1]);
             if (n >= pts.Count) return;
             pts.RemoveAt(n);
-            replace_line(sp[0] + " =", sp[0] + " = " + string.Join(" ", pts));
+            set_key(sp[0] + " = ", string.Join(" ", pts));
             seltxt = "";
             clear_marker();
             panels_off();
-            set_sav(true);
             parse_gate();
         }
 
@@ -1426,12 +1415,7 @@ namespace gsx
 
         public long get_score(int i, int aa)
         {
-            long n = 0;
-            foreach (string ln in Strings.Split(gapa[i], "\r\n"))
-            {
-                int p = Strings.InStr(ln, "=");
-                if (p > 0 && Operators.CompareString(Strings.Trim(Strings.Mid(ln, p + 1)), "", false) != 0) n++;
-            }
+            long n = get_pairs(i).Count(kv => Operators.CompareString(kv[1], "", false) != 0);
             if (aa == 1) scr[i] = Conversions.ToString(n);
             return n;
         }

@@ -16,9 +16,9 @@ namespace gsx.Tests
     {
         public static string Dir, Tmp;
 
-        public static Form1 Start(bool settings = true)
+        // The code reads system\ beside the running exe, which under the test host is the host's folder.
+        static Ui()
         {
-            // The code reads system\ beside the running exe, which under the test host is the host's folder.
             string sys = Path.Combine(Application.StartupPath, "system");
             foreach (string f in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "system"), "*", SearchOption.AllDirectories))
             {
@@ -26,6 +26,10 @@ namespace gsx.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(to));
                 File.Copy(f, to, true);
             }
+        }
+
+        public static Form1 Start(bool settings = true)
+        {
             Tmp = Path.Combine(Path.GetTempPath(), "gsxtest" + Guid.NewGuid().ToString("N"));
             Dir = Path.Combine(Tmp, "profiles");
             Directory.CreateDirectory(Dir);
