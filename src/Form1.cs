@@ -1313,6 +1313,7 @@ namespace gsx
                 clear_listsel();
                 panels_off();
                 set_orange(false);
+                update_map(false);
                 return;
             }
             string key = Strings.Trim(Strings.Replace(Strings.Split(seltxt, "|")[0], "=", ""));
@@ -1363,9 +1364,7 @@ namespace gsx
 
         public void save_ini(string path)
         {
-            string s = "";
-            for (int i = 0; i <= Information.UBound(gapa); i++) s = s + "[" + gapa[i] + "\r\n";
-            Module2.savetext(path, Strings.Replace(s, "[[", "["));
+            Module2.savetext(path, Strings.Join(gapa, "\r\n["));
             curf = path;
             updatemenus();
         }
@@ -1408,7 +1407,7 @@ namespace gsx
         public string create_ini(string rec, int aa)
         {
             string[] ss = Strings.Split(rec, "|");
-            string s = "[" + CapitaliseFirst(Strings.LCase(ss[0])) + " " + ss[2] + " " + ss[3] + "]\r\n";
+            string s = "[" + CapitaliseFirst(Strings.LCase(ss[0])) + " " + ss[2] + ss[3] + " ]\r\n";
             if (Operators.CompareString(ss[6], "1", false) == 0) s = s + "hasjetway = 1\r\n";
             return s + inip1;
         }

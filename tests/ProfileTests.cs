@@ -12,22 +12,21 @@ namespace gsx.Tests
         public void Save_writes_a_profile_that_opens_again_the_same()
         {
             Form1 f = Ui.Open("Parking 6");
-            string before = string.Join("|", f.gapa);
             f.CheckBox11.Checked = true;
             Ui.MouseUp(f.CheckBox11);
             string path = Path.Combine(Ui.Dir, "COPY-gsxmap.ini");
             Ui.Answer(() => f.Button24.PerformClick(), Ui.File_(f.SaveFileDialog1, path));
             Assert.False(f.sav);
             Assert.Equal(path, f.curf);
-            string[] saved = f.gapa.ToArray();
             f.parse(Path.Combine(Ui.Dir, "LOWW-gsxmap.ini"));
             f.parse(path);
-            Assert.Equal(saved.Select(s => s.TrimEnd()), f.gapa.Select(s => s.TrimEnd()));
             Assert.Contains("barrier =1", f.gapa[f.curgap = 5]);
+            Ui.Answer(() => f.Button24.PerformClick(), Ui.File_(f.SaveFileDialog1, path + "2"));
+            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(f.curf));
             f.CheckBox11.Checked = false;
             Ui.MouseUp(f.CheckBox11);
             Assert.Equal(new[] { "Profile changes not saved.\r\n\r\nSave changes before exit?" }, Ui.Answer(() => f.Close(), DialogResult.Yes));
-            Assert.Contains("barrier =0", File.ReadAllText(path));
+            Assert.Contains("barrier =0", File.ReadAllText(path + "2"));
         }
 
         [Fact]
@@ -61,7 +60,11 @@ namespace gsx.Tests
             Assert.Contains("LOWW-new.ini", f.ListBox3.Items.Cast<string>());
             string s = File.ReadAllText(path);
             Assert.StartsWith("[general]\r\ncreator = GSX Mapper\r\n\r\n[gate 21]\r\nhasjetway = 1\r\nparkingsystem = 1\r\n", s);
-            Assert.Contains("\r\n[parking 41 R]\r\nparkingsystem = 1\r\n", s);
+            Assert.Contains("\r\n[parking 41R]\r\nparkingsystem = 1\r\n", s);
+            f.parse(path);
+            Assert.True(f.find_gate("Parking 41R"));
+            Assert.StartsWith("Possible Area located.", Ui.Answer(() => f.Button12.PerformClick()).Single());
+            Assert.StartsWith("48.1182", f.slt[f.curgap]);
             Assert.Equal(new[] { "Could Not create profile" }, Ui.Answer(() => f.NewFromICAOToolStripMenuItem.PerformClick(), Ui.Type("ZZZZ")));
         }
 

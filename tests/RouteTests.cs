@@ -78,6 +78,8 @@ namespace gsx.Tests
             Assert.False(Module2.draw_route);
             Assert.Empty(f.ListBox17.Items);
             Assert.DoesNotContain(f.tmpoverlay, f.GMapControl1.Overlays);
+            Assert.Single(f.Wlkoverlay.Routes);
+            Assert.NotEmpty(f.overlayP.Markers);
             Ui.Click(f, new PointLatLng(51.471200, -0.454420));
             Assert.Equal("walkerwaypoints|0", f.seltxt);
             Assert.Empty(Ui.Answer(() => Ui.On(f.PictureBox4, "OnClick", EventArgs.Empty)));
