@@ -741,7 +741,6 @@ namespace gsx
 
         public void chk_bus(byte aa)
         {
-            int i;
             string s3 = default, ns = default;
             switch (aa)
             {
@@ -774,17 +773,7 @@ namespace gsx
 
             // The key is searched as a substring. "nopassengerbus =" does not occur inside
             // "nopassengerbus_deboarding =", so the two keys stay distinct.
-            i = Strings.InStr(gapa[curgap], ns);
-            if (i > 0)
-                replace_line(ns, "#" + s3);
-            else
-            {
-                // Makes sure the block ends with CRLF so the appended key starts on its own line.
-                chk_crlf(0);
-                gapa[curgap] = gapa[curgap] + ns + s3 + "\r\n";
-            }
-
-            set_sav(true);
+            set_key(ns, s3);
         }
 
         private void Button15_Click(object sender, EventArgs e)
