@@ -919,6 +919,8 @@ namespace gsx
 			{
                 ProjectData.SetProjectError(ex);
 				Exception ex2 = ex;
+				updatemenus();
+				Module2.hof();
 				ProjectData.ClearProjectError();
 			}
 		}

@@ -64,7 +64,7 @@ namespace gsx
                     foreach (string k in files)
                     {
                         c = Path.GetFileName(k);
-                        c = c.Substring(0, 4).ToUpper() + Strings.Mid(c, 5);
+                        c = Strings.Left(c, 4).ToUpper() + Strings.Mid(c, 5);
                         d = Strings.Replace(k, ".ini", ".py", 1, -1, CompareMethod.Binary);
                         if (Operators.CompareString(FileSystem.Dir(d, FileAttribute.Normal), "", false) != 0)
                         {
@@ -79,7 +79,7 @@ namespace gsx
                         if (Strings.InStr(Strings.LCase(k), ".ini", CompareMethod.Binary) > 0)
                         {
                             ListBox3.Items.Add(c + e);
-                            if (Operators.CompareString(c, sel, false) == 0) ListBox3.SelectedIndex = oc;
+                            if (Operators.CompareString(c, sel.TrimEnd('*', '~'), false) == 0) ListBox3.SelectedIndex = oc;
                             oc = oc + 1;
                         }
                     }
@@ -266,6 +266,7 @@ namespace gsx
                 lc = 2;
             get_path_width(lc);
             g.Clear(Color.FromArgb(237, 233, 233));
+            g.Dispose();
             PictureBox7.Invalidate();
             if (curgap < 0)
                 return;
@@ -697,7 +698,7 @@ namespace gsx
             {
                 q = srch_list(2);
                 if (!q)
-                    srch_list(3);
+                    q = srch_list(3);
                 if (!q)
                     srch_list(7);
             }

@@ -96,6 +96,7 @@ namespace gsx
             PictureBox7.Width = checked((int)(Panel2.Width - PictureBox7.Left - 40L));
             PictureBox7.Invalidate();
             // A new bitmap is made at the current picture size before chk_chart redraws into it.
+            bmp1?.Dispose();
             bmp1 = new Bitmap(PictureBox7.Width, PictureBox7.Height);
             chk_chart();
             x = checked((int)(Width - PictureBox2.Width - 50L - Button15.Width - 30L));
@@ -201,7 +202,7 @@ namespace gsx
                         // Project the point half of ss[4] back along the reverse of heading ss[5].
                         // For ss[4]=60 and heading 90 this moves 30 m on bearing 270. The result
                         // becomes the slot position stored for the current gate.
-                        offset = OffsetLatLng(ll, -Module2.dec_(Conversions.ToString(Conversions.ToDouble(ss[4]) / 2.0)), (Module2.dec_(ss[5]) + 180.0) % 360.0);
+                        offset = OffsetLatLng(ll, Module2.dec_(Conversions.ToString(Conversions.ToDouble(ss[4]) / 2.0)), (Module2.dec_(ss[5]) + 180.0) % 360.0);
                         id = checked((int)Math.Round(Module2.dec_(ss[4]) / 2.1));
                         rw = "";
                         rw = Module2.nocoms(Conversions.ToString(offset.Lat)) + " " + Module2.nocoms(Conversions.ToString(offset.Lng)) + " " + ss[5];
@@ -361,6 +362,7 @@ namespace gsx
                 if (id > 5) id = 5;
                 nam = new string('*', id);
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
+                PictureBox6.Image?.Dispose();
                 PictureBox6.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mpath)));
                 string[] inters = Strings.Split(Module2.dat, "this_");
                 // This value is overwritten on the next line before it is read.
@@ -372,6 +374,7 @@ namespace gsx
                 if (id > 5) id = 5;
                 nam = new string('*', id);
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
+                PictureBox5.Image?.Dispose();
                 PictureBox5.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mpath)));
                 // This is a bubble sort, descending by score. it[] is swapped together with v[],
                 // so it[i] keeps the original gate index of the i-th best score. mx is reused as

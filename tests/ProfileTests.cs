@@ -81,7 +81,7 @@ namespace gsx.Tests
             f.find_gate("Gate 103");
             Assert.True(f.Button12.Visible);
             Assert.StartsWith("Possible Area located.", Ui.Answer(() => f.Button12.PerformClick()).Single());
-            Assert.StartsWith("51.47146", f.slt[f.curgap]);
+            Assert.StartsWith("51.47113", f.slt[f.curgap]);
             Assert.Single(f.overlayS.Polygons);
         }
 
