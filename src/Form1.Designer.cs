@@ -255,6 +255,7 @@ namespace gsx
 
         public void chk_chart()
         {
+            if (PictureBox7.Image != bmp1) PictureBox7.Image?.Dispose();
             PictureBox7.Image = new System.Drawing.Bitmap(PictureBox7.Width, PictureBox7.Height);
             var g = Graphics.FromImage(bmp1);
             byte lc = default;
