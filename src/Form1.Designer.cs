@@ -729,13 +729,7 @@ namespace gsx
         {
             get_menu_file(4);
         }
-    }
-}
 
-namespace gsx
-{
-    public partial class Form1
-    {
         internal MenuStrip MenuStrip1 = new MenuStrip();
         internal ToolStripMenuItem FileToolStripMenuItem = new ToolStripMenuItem("File"), OpenToolStripMenuItem = new ToolStripMenuItem("Open"),
             SaveToolStripMenuItem = new ToolStripMenuItem("Save"), NewFromICAOToolStripMenuItem = new ToolStripMenuItem("New from ICAO"),

@@ -805,13 +805,7 @@ namespace gsx
         {
             launch_edit();
         }
-    }
-}
 
-namespace gsx
-{
-    public partial class Form1
-    {
         public string[] gapa = { "" }, scr = new string[1], slt = new string[1], mf = { "", "", "", "", "", "", "", "", "" }, menlist = new string[0];
         public int curgap = -1;
         public string curf = "", aprt = "", prk = "", inip1 = "", seltxt = "", srchtxt = "", oldsel = "", wpts = "";
