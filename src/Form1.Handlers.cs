@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using GMap.NET;
+using GMap.NET.WindowsForms;
+using GMap.NET.WindowsForms.Markers;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -10,17 +14,16 @@ namespace gsx
 {
 	public partial class Form1 : Form
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
+		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
 		private void ErrorLogToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			string pthlg = Module2.pthlg;
 			// Dir returns "" when the file does not exist.
-			if (Operators.CompareString(Microsoft.VisualBasic.FileSystem.Dir(pthlg), "", false) == 0)
+			if (Operators.CompareString(FileSystem.Dir(Module2.pthlg), "", false) == 0)
 			{
 				Interaction.MsgBox("No log found");
 				return;
 			}
-			int num = Interaction.Shell("NOTEPAD.EXE \"" + pthlg + "\"", Microsoft.VisualBasic.AppWinStyle.NormalFocus);
+			Interaction.Shell("NOTEPAD.EXE \"" + Module2.pthlg + "\"", AppWinStyle.NormalFocus);
 		}
 
 		private void TextBox8_KeyPress(object sender, KeyPressEventArgs e)
@@ -52,11 +55,9 @@ namespace gsx
 		{
 			if (sav == true)
 			{
-				switch (Interaction.MsgBox("Save changes before continuing ?", Microsoft.VisualBasic.MsgBoxStyle.YesNo))
+				if (Interaction.MsgBox("Save changes before continuing ?", MsgBoxStyle.YesNo) == MsgBoxResult.Yes)
 				{
-					case MsgBoxResult.Yes:
-						save_ini(curf);
-						break;
+					save_ini(curf);
 				}
 				set_sav(false);
 				ListBox3.SelectedIndex = sel3;
@@ -85,7 +86,7 @@ namespace gsx
 				chk_pushlab();
 			}
 			chk_code(0);
-			Form4 form = gsx.My.MyProject.Forms.Form4;
+			Form4 form = My.MyProject.Forms.Form4;
 			if (curgap > -1)
 			{
 				// The leading "[" is added for display here and stripped by the Mid call below.
@@ -94,12 +95,11 @@ namespace gsx
 			form.Text = Label23.Text;
 			form.TextBox1.Text = srchtxt;
 			
-			gsx.My.MyProject.Forms.Form4.ShowDialog();
+			form.ShowDialog();
 			if (Module2.txted == true)
 			{
 				// A true result from chk_code(3) means the edited text is not written back.
-				bool flag = chk_code(3);
-				if (flag == true)
+				if (chk_code(3))
 				{
 					Interaction.MsgBox("Code has not been applied");
 					return;
@@ -109,7 +109,6 @@ namespace gsx
 				parse_gate();
 			}
 			srchtxt = form.TextBox1.Text;
-			form = null;
 		}
 
 		private void Button5_Click_1(object sender, EventArgs e)
@@ -124,16 +123,15 @@ namespace gsx
 
 		private void HomePageToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			string text = "https://www.flightsim-tools.example/flightsim/gsx.html";
+			string url = "https://www.flightsim-tools.example/flightsim/gsx.html";
 			try
 			{
 				// Passing a URL opens the default browser. Any failure is caught and ignored.
-				Process.Start(text);
+				Process.Start(url);
 			}
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -205,28 +203,27 @@ namespace gsx
 
 		private void Button23_Click(object sender, EventArgs e)
 		{
-			string text = Strings.Trim(TextBox13.Text);
+			string icao = Strings.Trim(TextBox13.Text);
 			// The ICAO code must be exactly four characters after trimming.
-			if (Strings.Len(text) != 4)
+			if (Strings.Len(icao) != 4)
 			{
 				Interaction.MsgBox("Enter ICA0 of airport");
 				return;
 			}
-			text = Strings.Left(text, 4);
-			if (Operators.CompareString(text, "", false) == 0)
+			icao = Strings.Left(icao, 4);
+			if (Operators.CompareString(icao, "", false) == 0)
 			{
 				Interaction.MsgBox("Enter ICA0 of airport");
 				return;
 			}
-			string text2 = "https://flightsim.to/search/?q=" + text + "+GSX";
+			string url = "https://flightsim.to/search/?q=" + icao + "+GSX";
 			try
 			{
-				Process.Start(text2);
+				Process.Start(url);
 			}
 			catch (Exception ex)
 			{
                 ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -289,31 +286,29 @@ namespace gsx
 		{
 			Module2._newgate = "";
 			gsx.My.MyProject.Forms.Form6.ShowDialog();
-			string text = Strings.LCase(Module2._newgate);
 			if (Operators.CompareString(Module2._newgate, "", false) != 0)
 			{
 				// Rebuilds the whole profile text from the gapa sections and then appends the new
 				// section, lower-cased, with the template from system\inp1. Nothing is built if
 				// the template is empty.
-				text = Module2.loadtext(Application.StartupPath + "\\system\\inp1");
-				if (Operators.CompareString(text, "", false) != 0)
+				string template = Module2.loadtext(Application.StartupPath + "\\system\\inp1");
+				if (Operators.CompareString(template, "", false) != 0)
 				{
 					Module2.dat = "";
-					int num = Information.UBound(gapa, 1);
-					for (int i = 0; i <= num; i = checked(i + 1))
+					for (int i = 0; i <= Information.UBound(gapa, 1); i++)
 					{
 						Module2.dat = Module2.dat + "[" + gapa[i] + "\r\n";
 					}
 					// Entries that already start with "[" would double the bracket, so "[[" is
 					// collapsed.
 					Module2.dat = Strings.Replace(Module2.dat, "[[", "[");
-					Module2.dat = Module2.dat + "\r\n[" + Strings.LCase(Module2._newgate) + "]\r\n" + text;
+					Module2.dat = Module2.dat + "\r\n[" + Strings.LCase(Module2._newgate) + "]\r\n" + template;
 					new_profile();
 				}
 			}
 		}
 
-		private void GMapControl1_OnMapDoubleClick(GMap.NET.PointLatLng pointClick, MouseEventArgs e)
+		private void GMapControl1_OnMapDoubleClick(PointLatLng pointClick, MouseEventArgs e)
 		{
 		}
 
@@ -375,30 +370,27 @@ namespace gsx
 		private void Button27_Click(object sender, EventArgs e)
 		{
 			// Copies one line per result row, as "gate,item".
-			int num = lv1.Items.Count;
-			if (num == 0)
+			if (lv1.Items.Count == 0)
 			{
 				return;
 			}
-			int num2 = 0;
-			string text = default(string);
-			int num3 = checked(num - 1);
-			for (int i = num2; i <= num3; i = checked(i + 1))
+			string rows = "";
+			for (int i = 0; i < lv1.Items.Count; i++)
 			{
-				text = text + lv1.Items[i].Text + "," + lv1.Items[i].SubItems[1].Text + "\r\n";
+				rows = rows + lv1.Items[i].Text + "," + lv1.Items[i].SubItems[1].Text + "\r\n";
 			}
-			Clipboard.SetText(text);
+			Clipboard.SetText(rows);
 			Interaction.MsgBox("results copied");
 		}
 
 		private void MapMenu_Click(object sender, EventArgs e)
 		{
-			ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)sender;
-			foreach (ToolStripMenuItem toolStripMenuItem2 in MapsToolStripMenuItem.DropDownItems)
+			ToolStripMenuItem chosen = (ToolStripMenuItem)sender;
+			foreach (ToolStripMenuItem item in MapsToolStripMenuItem.DropDownItems)
 			{
-				toolStripMenuItem2.Checked = false;
+				item.Checked = false;
 			}
-			toolStripMenuItem.Checked = true;
+			chosen.Checked = true;
 		}
 
 		private void Panel1_Paint(object sender, PaintEventArgs e)
@@ -471,11 +463,11 @@ namespace gsx
 		{
 			// get_folder may reset sel3, so the earlier selection is put back unless it was
 			// cleared to -1.
-			int num = sel3;
+			int prev = sel3;
 			get_folder("");
 			if (sel3 != -1)
 			{
-				sel3 = num;
+				sel3 = prev;
 				ListBox3.SelectedIndex = sel3;
 			}
 			list3_down();
@@ -587,30 +579,27 @@ namespace gsx
 		/// The longitude offset is divided by cos(lat), so the ring stays round on the map away
 		/// from the equator.
 		/// </summary>
-		private GMap.NET.WindowsForms.GMapPolygon CreateCirclePolygon(GMap.NET.PointLatLng center, double radiusMeters, Color cl, int segments = 60)
+		private GMapPolygon CreateCirclePolygon(PointLatLng center, double radiusMeters, Color cl, int segments = 60)
 		{
-			List<GMap.NET.PointLatLng> list = new List<GMap.NET.PointLatLng>();
-			double num = center.Lat * Math.PI / 180.0;
-			double num2 = center.Lng * Math.PI / 180.0;
-			int num3 = segments;
+			List<PointLatLng> list = new List<PointLatLng>();
+			double latR = center.Lat * Math.PI / 180.0;
 			// The loop runs to segments inclusive, so angle 2π repeats the first point; the ring
 			// is already closed before the extra point is added below.
-			for (int i = 0; i <= num3; i = checked(i + 1))
+			for (int i = 0; i <= segments; i++)
 			{
-				double num4 = (double)checked(i * 2) * Math.PI / (double)segments;
-				double num5 = radiusMeters / 6378137.0 * Math.Sin(num4);
-				double num6 = radiusMeters / (6378137.0 * Math.Cos(num)) * Math.Cos(num4);
-				double num7 = center.Lat + num5 * 180.0 / Math.PI;
-				double num8 = center.Lng + num6 * 180.0 / Math.PI;
-				list.Add(new GMap.NET.PointLatLng(num7, num8));
+				double angle = i * 2 * Math.PI / segments;
+				double dLat = radiusMeters / 6378137.0 * Math.Sin(angle);
+				double dLng = radiusMeters / (6378137.0 * Math.Cos(latR)) * Math.Cos(angle);
+				double lat = center.Lat + dLat * 180.0 / Math.PI;
+				double lng = center.Lng + dLng * 180.0 / Math.PI;
+				list.Add(new PointLatLng(lat, lng));
 			}
 			list.Add(list[0]);
-			GMap.NET.WindowsForms.GMapPolygon obj = new GMap.NET.WindowsForms.GMapPolygon(list, "circle")
+			return new GMapPolygon(list, "circle")
 			{
 				Fill = new SolidBrush(Color.Transparent),
 				Stroke = new Pen(cl, 2f)
 			};
-			return obj;
 		}
 
 		/// <summary>
@@ -620,26 +609,25 @@ namespace gsx
 		/// </summary>
 		public string get_pushpos(string s1, byte aa)
 		{
-			int num = 0;
+			int pos = 0;
 			switch (aa)
 			{
 				case 0:
-					num = Strings.InStr(s1, "approach'", CompareMethod.Binary);
+					pos = Strings.InStr(s1, "approach'", CompareMethod.Binary);
 					break;
 				case 1:
-					num = Strings.InStr(s1, "pos'", CompareMethod.Binary);
+					pos = Strings.InStr(s1, "pos'", CompareMethod.Binary);
 					break;
 				case 2:
-					num = Strings.InStr(s1, "label'", CompareMethod.Binary);
+					pos = Strings.InStr(s1, "label'", CompareMethod.Binary);
 					break;
 			}
-			if (num > 0)
+			if (pos > 0)
 			{
-				string text = Strings.Mid(s1, num);
-				string[] array = Strings.Split(text, ":");
-				if (array != null && array.Length > 1)
+				string[] parts = Strings.Split(Strings.Mid(s1, pos), ":");
+				if (parts != null && parts.Length > 1)
 				{
-					return array[1];
+					return parts[1];
 				}
 			}
 			return "";
@@ -662,12 +650,12 @@ namespace gsx
 			}
 		}
 
-		private void AddMarker(GMap.NET.PointLatLng position)
+		private void AddMarker(PointLatLng position)
 		{
-			GMap.NET.WindowsForms.Markers.GMarkerGoogle gMarkerGoogle = new GMap.NET.WindowsForms.Markers.GMarkerGoogle(position, GMap.NET.WindowsForms.Markers.GMarkerGoogleType.red_dot);
+			GMarkerGoogle marker = new GMarkerGoogle(position, GMarkerGoogleType.red_dot);
 			// The marker tag holds the current marker label followed by a line break.
-			gMarkerGoogle.Tag = marker_.Text + "\r\n";
-			overlayarw.Markers.Add(gMarkerGoogle);
+			marker.Tag = marker_.Text + "\r\n";
+			overlayarw.Markers.Add(marker);
 			GMapControl1.Refresh();
 		}
 
@@ -700,40 +688,39 @@ namespace gsx
 		public void set_sav(bool k)
 		{
 			sav = k;
-			string text = curf;
-			if (k == true)
+			string caption = curf;
+			if (k)
 			{
-				text += "*";
+				caption += "*";
 			}
-			else if (k == false)
+			else
 			{
 				Module2.ed = false;
 			}
 			Button24.Visible = true;
-			cap(text);
+			cap(caption);
 		}
 
 		/// <summary>
 		/// Uses 111320 m per degree of latitude and shrinks the longitude degree by cos(lat).
 		/// Example: side 100 m at lat 60° gives ±0.000449° of latitude and ±0.000898° of longitude.
 		/// </summary>
-		private GMap.NET.WindowsForms.GMapPolygon CreateSquarePolygon(GMap.NET.PointLatLng center, double sideMeters)
+		private GMapPolygon CreateSquarePolygon(PointLatLng center, double sideMeters)
 		{
-			double num = sideMeters / 2.0;
-			double num2 = num / 111320.0;
-			double num3 = num / (111320.0 * Math.Cos(center.Lat * Math.PI / 180.0));
-			GMap.NET.PointLatLng pointLatLng = new GMap.NET.PointLatLng(center.Lat + num2, center.Lng - num3);
-			GMap.NET.PointLatLng pointLatLng2 = new GMap.NET.PointLatLng(center.Lat + num2, center.Lng + num3);
-			GMap.NET.PointLatLng pointLatLng3 = new GMap.NET.PointLatLng(center.Lat - num2, center.Lng + num3);
-			GMap.NET.PointLatLng pointLatLng4 = new GMap.NET.PointLatLng(center.Lat - num2, center.Lng - num3);
+			double half = sideMeters / 2.0;
+			double dLat = half / 111320.0;
+			double dLng = half / (111320.0 * Math.Cos(center.Lat * Math.PI / 180.0));
+			PointLatLng northWest = new PointLatLng(center.Lat + dLat, center.Lng - dLng);
+			PointLatLng northEast = new PointLatLng(center.Lat + dLat, center.Lng + dLng);
+			PointLatLng southEast = new PointLatLng(center.Lat - dLat, center.Lng + dLng);
+			PointLatLng southWest = new PointLatLng(center.Lat - dLat, center.Lng - dLng);
 			// The first corner is repeated at the end so the outline closes.
-			List<GMap.NET.PointLatLng> list = new List<GMap.NET.PointLatLng> { pointLatLng, pointLatLng2, pointLatLng3, pointLatLng4, pointLatLng };
-			GMap.NET.WindowsForms.GMapPolygon obj = new GMap.NET.WindowsForms.GMapPolygon(list, "square")
+			List<PointLatLng> list = new List<PointLatLng> { northWest, northEast, southEast, southWest, northWest };
+			return new GMapPolygon(list, "square")
 			{
 				Fill = new SolidBrush(Color.FromArgb(10, Color.Blue)),
 				Stroke = new Pen(Color.Blue, 2f)
 			};
-			return obj;
 		}
 
 		private void TextBox4_MouseDoubleClick(object sender, MouseEventArgs e)
@@ -749,35 +736,35 @@ namespace gsx
 		/// </summary>
 		private double GetZoomFromBounds(double minLat, double maxLat, double minLon, double maxLon, int mapWidthPx, int mapHeightPx)
 		{
-			double num = Math.Abs(maxLon - minLon);
+			double lonSpan = Math.Abs(maxLon - minLon);
 			// A zero span would make the logarithm infinite, so it is floored at 1e-7. The height
 			// is handled the same way below.
-			if (num < 1E-07)
+			if (lonSpan < 1E-07)
 			{
-				num = 1E-07;
+				lonSpan = 1E-07;
 			}
-			double num2 = Math.Log((double)mapWidthPx * 360.0 / (num * 256.0), 2.0);
-			double num3 = minLat * Math.PI / 180.0;
-			double num4 = maxLat * Math.PI / 180.0;
-			double num5 = Math.Log(Math.Tan(Math.PI / 4.0 + num3 / 2.0));
-			double num6 = Math.Log(Math.Tan(Math.PI / 4.0 + num4 / 2.0));
-			double num7 = Math.Abs(num6 - num5);
-			if (num7 < 1E-07)
+			double zoomX = Math.Log(mapWidthPx * 360.0 / (lonSpan * 256.0), 2.0);
+			double minLatR = minLat * Math.PI / 180.0;
+			double maxLatR = maxLat * Math.PI / 180.0;
+			double minY = Math.Log(Math.Tan(Math.PI / 4.0 + minLatR / 2.0));
+			double maxY = Math.Log(Math.Tan(Math.PI / 4.0 + maxLatR / 2.0));
+			double ySpan = Math.Abs(maxY - minY);
+			if (ySpan < 1E-07)
 			{
-				num7 = 1E-07;
+				ySpan = 1E-07;
 			}
-			double num8 = Math.Log((double)mapHeightPx * (Math.PI * 2.0) / (num7 * 256.0), 2.0);
-			double num9 = Math.Min(num2, num8);
+			double zoomY = Math.Log(mapHeightPx * (Math.PI * 2.0) / (ySpan * 256.0), 2.0);
+			double zoom = Math.Min(zoomX, zoomY);
 			// The result is clamped to zoom levels 1 to 20.
-			if (num9 < 1.0)
+			if (zoom < 1.0)
 			{
-				num9 = 1.0;
+				zoom = 1.0;
 			}
-			if (num9 > 20.0)
+			if (zoom > 20.0)
 			{
-				num9 = 20.0;
+				zoom = 20.0;
 			}
-			return num9;
+			return zoom;
 		}
 
 		public void btn4(bool k)
@@ -801,18 +788,16 @@ namespace gsx
 		/// </summary>
 		public void get_lvcolumns(int aa)
 		{
-			int num = aa;
-			if (num != 1)
+			if (aa != 1)
 			{
 				return;
 			}
-			ListView obj = lv1;
-			obj.Clear();
-			obj.View = View.Details;
-			obj.FullRowSelect = true;
+			lv1.Clear();
+			lv1.View = View.Details;
+			lv1.FullRowSelect = true;
 			// Columns are Gate and Item, matching the two fields copied to the clipboard.
-			obj.Columns.Add("Gate").Width = 100;
-			obj.Columns.Add("Item").Width = 250;
+			lv1.Columns.Add("Gate").Width = 100;
+			lv1.Columns.Add("Item").Width = 250;
 		}
 
 		private void Form1_Shown(object sender, EventArgs e)
@@ -823,16 +808,16 @@ namespace gsx
 			}
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
+		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
 		public void chk_py()
 		{
 			// Looks for a .py file with the same name beside the .ini.
-			string text = Strings.Replace(curf, ".ini", ".py", 1, -1, CompareMethod.Binary);
+			string py = Strings.Replace(curf, ".ini", ".py", 1, -1, CompareMethod.Binary);
 			if (Operators.CompareString(curf, "", false) == 0)
 			{
 				return;
 			}
-			if (Operators.CompareString(Microsoft.VisualBasic.FileSystem.Dir(text), "", false) != 0)
+			if (Operators.CompareString(FileSystem.Dir(py), "", false) != 0)
 			{
 				nosav = false;
 				if (Module2.msg[5] == 0)
@@ -854,20 +839,19 @@ namespace gsx
 		/// </summary>
 		public double Bearing(double lat1, double lon1, double lat2, double lon2)
 		{
-			double num = lat1 * Math.PI / 180.0;
-			double num2 = lat2 * Math.PI / 180.0;
-			double num3 = (lon2 - lon1) * Math.PI / 180.0;
-			double num4 = Math.Sin(num3) * Math.Cos(num2);
-			double num5 = Math.Cos(num) * Math.Sin(num2) - Math.Sin(num) * Math.Cos(num2) * Math.Cos(num3);
-			double num6 = Math.Atan2(num4, num5);
-			return (num6 * 180.0 / Math.PI + 360.0) % 360.0;
+			double lat1R = lat1 * Math.PI / 180.0;
+			double lat2R = lat2 * Math.PI / 180.0;
+			double dLonR = (lon2 - lon1) * Math.PI / 180.0;
+			double y = Math.Sin(dLonR) * Math.Cos(lat2R);
+			double x = Math.Cos(lat1R) * Math.Sin(lat2R) - Math.Sin(lat1R) * Math.Cos(lat2R) * Math.Cos(dLonR);
+			double theta = Math.Atan2(y, x);
+			return (theta * 180.0 / Math.PI + 360.0) % 360.0;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
+		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
 		public void get_menu_file(int aa)
 		{
-			string text = mf[aa];
-			string text2 = "";
+			string file = mf[aa];
 			if (Operators.CompareString(Strings.Trim(mf[aa]), "", false) == 0)
 			{
 				return;
@@ -875,9 +859,9 @@ namespace gsx
 			Module2.hon();
 			try
 			{
-				if (Strings.InStr(text, ".ini") > 0)
+				if (Strings.InStr(file, ".ini") > 0)
 				{
-					if (Operators.CompareString(Microsoft.VisualBasic.FileSystem.Dir(text), "", false) == 0)
+					if (Operators.CompareString(FileSystem.Dir(file), "", false) == 0)
 					{
 						Module2.hof();
 						Interaction.MsgBox("Cannot find ini");
@@ -888,16 +872,14 @@ namespace gsx
 					// Example: aa = 2 turns [A, B, C] into [C, A, B].
 					if (aa != 0)
 					{
-						text2 = mf[aa];
-						int num = aa;
-						for (int i = num; i >= 1; i = checked(i - 1))
+						for (int i = aa; i >= 1; i--)
 						{
-							mf[i] = mf[checked(i - 1)];
+							mf[i] = mf[i - 1];
 						}
-						mf[0] = text2;
+						mf[0] = file;
 					}
 					ListBox3.SelectedIndex = -1;
-					if (parse(text) == true)
+					if (parse(file))
 					{
 						return;
 					}
@@ -918,7 +900,6 @@ namespace gsx
 			catch (Exception ex)
 			{
                 ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
 				updatemenus();
 				Module2.hof();
 				ProjectData.ClearProjectError();
