@@ -44,7 +44,7 @@ namespace gsx
         {
             // This is true when sav is set, meaning there are unsaved changes. savedat runs
             // whatever the answer.
-            if (-(sav ? 1 : 0) == -1)
+            if (sav)
             {
                 var vbmsg = Interaction.MsgBox("Profile changes not saved.\r\n\r\n" + "Save changes before exit?", MsgBoxStyle.YesNo);
                 if (vbmsg == MsgBoxResult.Yes) save_ini(curf);
@@ -56,21 +56,18 @@ namespace gsx
         {
             // Committing the edit fields for the selected gate happens before saving, and is
             // skipped when no gate is selected.
-            if (!(curgap == -1)) check_ini();
-            string strPath;
-            SaveFileDialog dialog = SaveFileDialog1;
-            dialog.Title = "Save File";
-            dialog.Filter = "GSX ini| *.ini|GSX py Files|*.py;";
-            if (Operators.CompareString(curf, "", false) != 0) dialog.FileName = curf;
+            if (curgap != -1) check_ini();
+            SaveFileDialog1.Title = "Save File";
+            SaveFileDialog1.Filter = "GSX ini| *.ini|GSX py Files|*.py;";
+            if (Operators.CompareString(curf, "", false) != 0) SaveFileDialog1.FileName = curf;
             else
             {
-                dialog.FileName = "*.ini";
+                SaveFileDialog1.FileName = "*.ini";
             }
-            dialog.InitialDirectory = Module2.curdir;
+            SaveFileDialog1.InitialDirectory = Module2.curdir;
             if (SaveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                strPath = SaveFileDialog1.FileName;
-                save_ini(strPath);
+                save_ini(SaveFileDialog1.FileName);
                 set_sav(false);
             }
         }
@@ -182,9 +179,7 @@ namespace gsx
                     return;
                 }
 
-                int id;
-                int loopTo = Information.UBound(st);
-                for (int i = 1; i <= loopTo; i = checked(i + 1))
+                for (int i = 1; i <= Information.UBound(st); i++)
                 {
                     start = Strings.InStr(st[i], "\r");
                     // Each record is cut at the first CR, so only the first line after the
@@ -196,15 +191,11 @@ namespace gsx
                     // field is empty.
                     if (Operators.CompareString(ss[2], lat[1], false) == 0 & Operators.CompareString(ss[3], rw, false) == 0)
                     {
-                        PointLatLng ll;
-                        PointLatLng offset;
-                        ll = new PointLatLng(Conversions.ToDouble(ss[8]), Conversions.ToDouble(ss[7]));
+                        PointLatLng ll = new PointLatLng(Conversions.ToDouble(ss[8]), Conversions.ToDouble(ss[7]));
                         // Project the point half of ss[4] back along the reverse of heading ss[5].
                         // For ss[4]=60 and heading 90 this moves 30 m on bearing 270. The result
                         // becomes the slot position stored for the current gate.
-                        offset = OffsetLatLng(ll, Module2.dec_(Conversions.ToString(Conversions.ToDouble(ss[4]) / 2.0)), (Module2.dec_(ss[5]) + 180.0) % 360.0);
-                        id = checked((int)Math.Round(Module2.dec_(ss[4]) / 2.1));
-                        rw = "";
+                        PointLatLng offset = OffsetLatLng(ll, Conversions.ToDouble(ss[4]) / 2.0, (Module2.dec_(ss[5]) + 180.0) % 360.0);
                         rw = Module2.nocoms(Conversions.ToString(offset.Lat)) + " " + Module2.nocoms(Conversions.ToString(offset.Lng)) + " " + ss[5];
                         // slt[curgap] is written without checking curgap. With no gate selected
                         // (-1) this indexes out of range.
@@ -244,7 +235,6 @@ namespace gsx
             string tmpstr = Module2.tmpicao;
             string[] ss;
             string[] vvs;
-            long n;
             string ss0 = tmpstr.Substring(0, 4);
             start = Strings.InStr(aprt, ss0);
             if (start > 0L)
@@ -254,9 +244,7 @@ namespace gsx
                 start = Conversions.ToLong(ss[1]);
                 // When "|id|" is absent, a record that starts a line ("\nid|") is still accepted.
                 // Only when neither form exists does the method stop with "No data available".
-                n = Strings.InStr(prk, "|" + Conversions.ToString(start) + "|");
-
-                if (n == 0L)
+                if (Strings.InStr(prk, "|" + Conversions.ToString(start) + "|") == 0)
                 {
                     vvs = Strings.Split(prk, "\n" + Conversions.ToString(start) + "|");
                     if (Information.UBound(vvs)<1) 
@@ -273,13 +261,11 @@ namespace gsx
                 tmpstr = "[general]\r\n";
                 tmpstr += "creator = GSX Mapper\r\n" + "\r\n";
 
-                int loopTo = Information.UBound(vvs);
                 string mpath;
-                for (int i = 1; i <= loopTo; i = checked(i + 1))
+                for (int i = 1; i <= Information.UBound(vvs); i++)
                 {
                     start = Strings.InStr(vvs[i], "\r\n");
                     if (start > 0L) vvs[i] = vvs[i].Substring(0, checked((int)(start - 1L)));
-                    ss = Strings.Split(vvs[i], "|");
                     tmpstr += create_ini(vvs[i],0);
                 }
 
@@ -287,7 +273,7 @@ namespace gsx
                 // A profile is offered for saving only if the generated text contains "parking" or
                 // "gate ". The checks are case-sensitive and run before the capitalised forms are
                 // lowered below.
-                if (-(tmpstr.Contains("parking") ? 1 : 0) == 0 & -(tmpstr.Contains("gate ") ? 1 : 0) == 0)
+                if (!tmpstr.Contains("parking") & !tmpstr.Contains("gate "))
                     Interaction.MsgBox("No data found");
                 else
                 {
@@ -297,11 +283,10 @@ namespace gsx
                     // "[gate 5]".
                     tmpstr = Strings.Replace(tmpstr, " ]", "]");
                     mpath = ss0 + "-gsxmap.ini";
-                    SaveFileDialog dialog = SaveFileDialog1;
-                    dialog.Title = "Save Profilee";
-                    dialog.Filter = "GSX ini| *.ini";
-                    dialog.FileName = mpath;
-                    dialog.InitialDirectory = Module2.pthgsx;
+                    SaveFileDialog1.Title = "Save Profilee";
+                    SaveFileDialog1.Filter = "GSX ini| *.ini";
+                    SaveFileDialog1.FileName = mpath;
+                    SaveFileDialog1.InitialDirectory = Module2.pthgsx;
                     if (SaveFileDialog1.ShowDialog() == DialogResult.OK)
                     {
                         mpath = SaveFileDialog1.FileName;
@@ -334,20 +319,15 @@ namespace gsx
                 string mpath;
                 string[] finds = new string[checked(Information.UBound(gapa, 1) + 1)];
                 int mx = 0;
-                int mn;
                 ListBox15.Items.Clear();
-                mn = 100;
                 Module2.hon();
 
                 int asp = curgap;
-                string nam;
-                int loopTo1 = Information.UBound(gapa, 1);
-                for (i = 1; i <= loopTo1; i = checked(i + 1))
+                for (i = 1; i <= Information.UBound(gapa, 1); i++)
                 {
                     v[i] = get_score(i, 0);
                     it[i] = i;
                     if (v[i] > mx) mx = checked((int)v[i]);
-                    if (v[i] < mn) mn = checked((int)v[i]);
                     // get_line reads the current gate, so curgap is pointed at each gate in turn
                     // and restored after the loop.
                     curgap = i;
@@ -360,19 +340,15 @@ namespace gsx
                 id = checked((int)Math.Round(mx / 7.0));
                 if (id < 1) id = 1;
                 if (id > 5) id = 5;
-                nam = new string('*', id);
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
                 PictureBox6.Image?.Dispose();
                 PictureBox6.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mpath)));
                 string[] inters = Strings.Split(Module2.dat, "this_");
-                // This value is overwritten on the next line before it is read.
-                id = checked((int)Math.Round((double)Information.UBound(inters, 1) / 18));
                 // The second rating is the count of "this_" markers per gate, scaled by 100/20 and
                 // kept in 1..5. For example, 12 markers over 20 gates gives 0.6*5 = 3 stars.
-                id = checked((int)Math.Round((double)Information.UBound(inters, 1) / (double)Information.UBound(gapa, 1) * 100.0 / 20.0));
+                id = checked((int)Math.Round((double)Information.UBound(inters, 1) / Information.UBound(gapa, 1) * 100.0 / 20.0));
                 if (id < 1) id = 1;
                 if (id > 5) id = 5;
-                nam = new string('*', id);
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
                 PictureBox5.Image?.Dispose();
                 PictureBox5.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mpath)));
@@ -382,8 +358,7 @@ namespace gsx
                 while (true)
                 {
                     bool chg = false;
-                    int loopTo2 = checked((int)(Information.UBound(gapa, 1) - 1L));
-                    for (i = 1; i <= loopTo2; i = checked(i + 1))
+                    for (i = 1; i <= Information.UBound(gapa, 1) - 1; i++)
                     {
                         if (v[i] < v[checked(i + 1)])
                         {
@@ -397,14 +372,13 @@ namespace gsx
                         }
                     }
 
-                    if (-(chg ? 1 : 0) == 0)
+                    if (!chg)
                     {
                         break;
                     }
                 }
 
-                int loopTo3 = Information.UBound(gapa, 1);
-                for (i = 1; i <= loopTo3; i = checked(i + 1))
+                for (i = 1; i <= Information.UBound(gapa, 1); i++)
                 {
                     // Names are upper-cased and then selected fragments are lowered back, giving
                     // "Gate 5" and "Parking 3" style text. find_gate matches on this format.
@@ -418,7 +392,7 @@ namespace gsx
 
                     if (Strings.InStr(gapa[it[i]], "hasjetway = 1") > 0) finds[it[i]] += " Jetway";
 
-                    if (-(CheckBox6.Checked ? 1 : 0) == 0)
+                    if (!CheckBox6.Checked)
                         ListBox15.Items.Add(finds[it[i]]);
                     else
                     {
@@ -458,13 +432,9 @@ namespace gsx
             if (Strings.InStr(s1, "parking") > 0) c = ListBox2;
             if (Strings.InStr(s1, "none") > 0) c = ListBox7;
             s1 = Strings.Trim(s1);
-            if (c == null)
+            if (c != null)
             {
-            }
-            else
-            {
-                int loopTo = checked(c.Items.Count - 1);
-                for (int i = 0; i <= loopTo; i = checked(i + 1))
+                for (int i = 0; i < c.Items.Count; i++)
                 {
                     // Comparison is case-insensitive and ignores surrounding whitespace on both
                     // sides.
@@ -528,7 +498,7 @@ namespace gsx
         public void clear_lists()
         {
             // The clr flag blocks clearing entirely while it is set.
-            if (-(clr ? 1 : 0) == -1) return;
+            if (clr) return;
             ListBox1.Items.Clear();
             ListBox2.Items.Clear();
             ListBox7.Items.Clear();
@@ -572,7 +542,7 @@ namespace gsx
 
         private void Button10_Click(object sender, EventArgs e)
         {
-            remove_line("", Conversions.ToString(-1));
+            remove_line("", "-1");
         }
 
         public void remove_line(string s3, string aa)
@@ -586,8 +556,7 @@ namespace gsx
             if (Operators.CompareString(s3, "", false) == 0 & Operators.CompareString(Strings.Trim(marker_.Text), "", false) == 0) return;
             if (Operators.CompareString(s3, "", false) == 0) s3 = marker_.Text;
             x = Strings.Split(gapa[curgap], "\r\n");
-            int loopTo = Information.UBound(x);
-            for (i = 0; i <= loopTo; i = checked(i + 1))
+            for (i = 0; i <= Information.UBound(x); i++)
             {
                 // Every line containing s3 is dropped, not only the first. gf records the index of
                 // the last match.
@@ -606,10 +575,8 @@ namespace gsx
                 // happens without asking.
                 if (Strings.InStr(seltxt, "|", CompareMethod.Binary) == 0)
                 {
-                    i = (int)Interaction.MsgBox("Remove " + s3 + "?", MsgBoxStyle.YesNo);
-                    // The value 6 is MsgBoxResult.Yes. Any other answer cancels before gapa is
-                    // changed.
-                    if (i != 6) return;
+                    // Any answer but Yes cancels before gapa is changed.
+                    if (Interaction.MsgBox("Remove " + s3 + "?", MsgBoxStyle.YesNo) != MsgBoxResult.Yes) return;
                 }
 
                 panels_off();
@@ -618,38 +585,19 @@ namespace gsx
                 set_sav(true);
                 enable_lists(true);
                 chk_chart();
-                string switchValue = aa;
-                object switchValue0 = switchValue;
-                object switchValue1 = Conversions.ToString(0);
                 // This matches aa against "0", "1" and "2" to reset the caption of the button for
                 // the route type that was removed. The value -1 from Button10 resets none.
-                bool equalityResult = Operators.CompareString(Conversions.ToString(switchValue0), Conversions.ToString(switchValue1), false) == 0;
-
-                if (equalityResult)
+                switch (aa)
                 {
-                    Button14.Text = "Walkers";
-                }
-                else
-                {
-                    switchValue0 = switchValue;
-                    switchValue1 = Conversions.ToString(1);
-                    equalityResult = Operators.CompareString(Conversions.ToString(switchValue0), Conversions.ToString(switchValue1), false) == 0;
-
-                    if (equalityResult)
-                    {
+                    case "0":
+                        Button14.Text = "Walkers";
+                        break;
+                    case "1":
                         Button8.Text = "Boarding";
-                    }
-                    else
-                    {
-                        switchValue0 = switchValue;
-                        switchValue1 = Conversions.ToString(2);
-                        equalityResult = Operators.CompareString(Conversions.ToString(switchValue0), Conversions.ToString(switchValue1), false) == 0;
-
-                        if (equalityResult)
-                        {
-                            Button13.Text = "Deboarding";
-                        }
-                    }
+                        break;
+                    case "2":
+                        Button13.Text = "Deboarding";
+                        break;
                 }
 
                 update_map(false);
@@ -658,7 +606,6 @@ namespace gsx
 
         private PointLatLng OffsetLatLng(PointLatLng start, double distanceMeters, double bearingDeg)
         {
-            PointLatLng result;
             // Uses the WGS84 equatorial radius in metres on a spherical-earth model.
             // distanceMeters may be negative, which moves the point opposite to the bearing.
             double R = 6378137.0;
@@ -677,10 +624,9 @@ namespace gsx
                           Math.Cos(d) - Math.Sin(lat1) * Math.Sin(lat2));
 
             // Longitude is not wrapped, so results may fall outside ±180 near the antimeridian.
-            result = new PointLatLng(
+            return new PointLatLng(
                 lat2 * 180.0 / Math.PI,
                 lon2 * 180.0 / Math.PI);
-            return result;
         }
 
         private void Button12_Click_1(object sender, EventArgs e)
@@ -723,7 +669,7 @@ namespace gsx
         private void Button13_Click(object sender, EventArgs e)
         {
             // Deboarding routes need a deboarding gate position in the gate block first.
-            if (-(gapa[curgap].Contains("passengerentergatepos_deb") ? 1 : 0) == 0) Interaction.MsgBox("Add deboarding gate");
+            if (!gapa[curgap].Contains("passengerentergatepos_deb")) Interaction.MsgBox("Add deboarding gate");
             else
             {
                 if (Module2.msg[4] == 0) show_msg(4, "Start left of plane's cockpit at wingtip's distance.\r\n\r\nZoom In For accuracy.");
@@ -751,7 +697,7 @@ namespace gsx
                     {
                         // The checkbox state is inverted here: checked writes 0 and unchecked
                         // writes 1 to the "nopassengerbus" key.
-                        if (-(CheckBox2.Checked ? 1 : 0) == 0) s3 = "1";
+                        if (!CheckBox2.Checked) s3 = "1";
                         else
                         {
                             s3 = "0";
@@ -763,7 +709,7 @@ namespace gsx
 
                 case 1:
                     {
-                        if (-(CheckBox5.Checked ? 1 : 0) == 0) s3 = "1";
+                        if (!CheckBox5.Checked) s3 = "1";
                         else
                         {
                             s3 = "0";
@@ -790,7 +736,7 @@ namespace gsx
             {
                 case 0:
                     {
-                        if (-(gapa[curgap].EndsWith("\r\n") ? 1 : 0) == 0) gapa[curgap] = gapa[curgap] + "\r\n";
+                        if (!gapa[curgap].EndsWith("\r\n")) gapa[curgap] = gapa[curgap] + "\r\n";
                         break;
                     }
 
