@@ -332,11 +332,8 @@ namespace gsx
                 if (e.KeyCode == Keys.Z)
                 {
                     byte tp;
-                    {
-                        var withBlock = ListBox17;
-                        if (withBlock.Items.Count > 0)
-                            withBlock.Items.RemoveAt(withBlock.Items.Count - 1);
-                    }
+                    if (ListBox17.Items.Count > 0)
+                        ListBox17.Items.RemoveAt(ListBox17.Items.Count - 1);
 
                     tp = 0;
                     if (Strings.InStr(marker_.Text, "walk", CompareMethod.Binary) > 0)
@@ -357,7 +354,7 @@ namespace gsx
                     if (Operators.CompareString(marker_.Text, "", false) != 0)
                     {
                         seltxt = "|";
-                        remove_line("", Conversions.ToString(-1));
+                        remove_line("", "-1");
                     }
                 }
             }
@@ -512,7 +509,7 @@ namespace gsx
             int a = ListBox4.SelectedIndex;
             if (a < 0)
                 return;
-            object o = RuntimeHelpers.GetObjectValue(ListBox4.Items[a]);
+            object o = ListBox4.Items[a];
             if (a > -1)
                 TextBox2.Text = Conversions.ToString(ListBox4.Items[a]);
             var st = Strings.Split(Conversions.ToString(o), "=", -1, CompareMethod.Binary);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using GMap.NET;
 using GMap.NET.WindowsForms;
@@ -14,7 +13,7 @@ namespace gsx
 {
 	public partial class Form1 : Form
 	{
-		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
 		private void ErrorLogToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			// Dir returns "" when the file does not exist.
@@ -308,7 +307,7 @@ namespace gsx
 			}
 		}
 
-		private void GMapControl1_OnMapDoubleClick(PointLatLng pointClick, MouseEventArgs e)
+		private void GMapControl1_OnMapDoubleClick(GMap.NET.PointLatLng pointClick, MouseEventArgs e)
 		{
 		}
 
@@ -808,7 +807,7 @@ namespace gsx
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
 		public void chk_py()
 		{
 			// Looks for a .py file with the same name beside the .ini.
@@ -848,7 +847,7 @@ namespace gsx
 			return (theta * 180.0 / Math.PI + 360.0) % 360.0;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining | System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
 		public void get_menu_file(int aa)
 		{
 			string file = mf[aa];

@@ -346,7 +346,7 @@ namespace gsx
                 string[] inters = Strings.Split(Module2.dat, "this_");
                 // The second rating is the count of "this_" markers per gate, scaled by 100/20 and
                 // kept in 1..5. For example, 12 markers over 20 gates gives 0.6*5 = 3 stars.
-                id = checked((int)Math.Round((double)Information.UBound(inters, 1) / Information.UBound(gapa, 1) * 100.0 / 20.0));
+                id = checked((int)Math.Round((double)Information.UBound(inters, 1) / (double)Information.UBound(gapa, 1) * 100.0 / 20.0));
                 if (id < 1) id = 1;
                 if (id > 5) id = 5;
                 mpath = Application.StartupPath + "\\system\\imgs\\" + Conversions.ToString(id) + "s.png";
