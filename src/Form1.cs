@@ -984,9 +984,9 @@ namespace gsx
             if (nwaprt && all.Count > 0)
             {
                 nwaprt = false;
-                double a = all.Min(p => p.Lat), b = all.Max(p => p.Lat), c = all.Min(p => p.Lng), d = all.Max(p => p.Lng);
-                GMapControl1.Position = new PointLatLng((a + b) / 2.0, (c + d) / 2.0);
-                GMapControl1.Zoom = Math.Floor(GetZoomFromBounds(a, b, c, d, GMapControl1.Width, GMapControl1.Height));
+                double minLat = all.Min(p => p.Lat), maxLat = all.Max(p => p.Lat), minLng = all.Min(p => p.Lng), maxLng = all.Max(p => p.Lng);
+                GMapControl1.Position = new PointLatLng((minLat + maxLat) / 2.0, (minLng + maxLng) / 2.0);
+                GMapControl1.Zoom = Math.Floor(GetZoomFromBounds(minLat, maxLat, minLng, maxLng, GMapControl1.Width, GMapControl1.Height));
             }
             GMapControl1_OnMapZoomChanged();
         }
@@ -1275,11 +1275,11 @@ namespace gsx
             foreach (string k in rtkey) all.AddRange(to_points(get_val(curgap, k)));
             List<PointLatLng> pts = to_points(get_val(curgap, rtkey[t]));
             if (pts.Count < 2) return;
-            double a = all.Min(p => p.Lat), c = all.Min(p => p.Lng), cs = Math.Cos(a * Math.PI / 180.0);
-            double sc = Math.Min((bmp1.Width - 20) / Math.Max((all.Max(p => p.Lng) - c) * cs, 1E-9), (bmp1.Height - 20) / Math.Max(all.Max(p => p.Lat) - a, 1E-9));
+            double minLat = all.Min(p => p.Lat), minLng = all.Min(p => p.Lng), cosLat = Math.Cos(minLat * Math.PI / 180.0);
+            double scale = Math.Min((bmp1.Width - 20) / Math.Max((all.Max(p => p.Lng) - minLng) * cosLat, 1E-9), (bmp1.Height - 20) / Math.Max(all.Max(p => p.Lat) - minLat, 1E-9));
             bool wide = (RadioButton1.Checked ? 0 : RadioButton2.Checked ? 1 : 2) == n;
             using (Graphics g = Graphics.FromImage(bmp1))
-                g.DrawLines(new Pen(rtcol[t], wide ? 5f : 1f), pts.Select(p => new PointF((float)(10 + (p.Lng - c) * cs * sc), (float)(bmp1.Height - 10 - (p.Lat - a) * sc))).ToArray());
+                g.DrawLines(new Pen(rtcol[t], wide ? 5f : 1f), pts.Select(p => new PointF((float)(10 + (p.Lng - minLng) * cosLat * scale), (float)(bmp1.Height - 10 - (p.Lat - minLat) * scale))).ToArray());
             PictureBox7.Image = bmp1;
         }
 
